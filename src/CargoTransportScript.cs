@@ -1,0 +1,167 @@
+using UnityEngine;
+
+public class CargoTransportScript : MonoBehaviour
+{
+	public int cargo_index;
+	public int worth_value;
+	public float difference_value;
+
+	public float[] speed_ratio;
+	public Transform[] spring_transform;
+	public HingeJoint2D[] wheel_joint;
+	public ParticleSystem smoke_particles;
+
+	private Vector3[] inital_position;
+	private AudioSource engine_sound;
+
+	private bool is_platform;
+	private bool is_target;
+
+	private float pitch_value;
+	private float pitch_new;
+
+	private int unit_unit;
+
+	private void Awake()
+	{
+		engine_sound = GetComponent<AudioSource>();
+
+		// Spring rest positions are saved once, so InitialSpring can snap them back whenever the
+		// vehicle is re-enabled or reparented.
+		inital_position = new Vector3[spring_transform.Length];
+		for (unit_unit = 0; unit_unit < spring_transform.Length; unit_unit++) inital_position[unit_unit] = spring_transform[unit_unit].localPosition;
+		// Registers with the camera for the whole object lifetime; OnDestroy removes it.
+		UnderlyingScript.Instance.camera_script.AddTarget(this);
+	}
+
+	private void OnEnable()
+	{
+		if (is_target)
+		{
+			pitch_value = 0.6f;
+			engine_sound.pitch = pitch_value;
+			engine_sound.Play();
+		}
+
+		Move(0);
+		InitialSpring();
+	}
+
+	private void InitialSpring()
+	{
+		for (unit_unit = 0; unit_unit < spring_transform.Length; unit_unit++) spring_transform[unit_unit].localPosition = inital_position[unit_unit];
+	}
+
+	public void SwitchTarget(bool is_bool)
+	{
+		is_target = is_bool;
+		if (is_target)
+		{
+			pitch_value = 0.6f;
+			engine_sound.pitch = pitch_value;
+			engine_sound.Play();
+
+		} else
+		if (gameObject.activeInHierarchy)
+		{
+			engine_sound.Stop();
+			Move(0);
+		}
+	}
+
+	private void FixedUpdate()
+	{
+		if (is_target)
+		{
+			// Moves the pitch 10% toward the target each physics step, so a change from 0.6 to 1
+			// gets about 90% of the way in 22 steps.
+			pitch_value = Mathf.Lerp(pitch_value, pitch_new, 0.1f);
+			engine_sound.pitch = pitch_value;
+		}
+	}
+
+	public void Move(int speed_value)
+	{
+		for (unit_unit = 0; unit_unit < wheel_joint.Length; unit_unit++)
+		{
+			JointMotor2D motor_2d = wheel_joint[unit_unit].motor;
+			// speed_ratio must be at least as long as wheel_joint; each wheel motor gets the input
+			// speed times its own ratio.
+			motor_2d.motorSpeed = speed_value * speed_ratio[unit_unit];
+			wheel_joint[unit_unit].motor = motor_2d;
+		}
+
+		if (speed_value == 0)
+		{
+			pitch_new = 0.6f;
+			smoke_particles.Stop();
+
+		} else
+		{
+			pitch_new = 1f;
+			smoke_particles.Play();
+		}
+	}
+
+	// Init platform area
+	private void OnTriggerEnter2D(Collider2D collision)
+	{
+		if (collision.tag == "tag_platform")
+		{
+			// The count changes only inside the load area, but the vehicle is parented to the
+			// trailer in any case so it rides along.
+			if (SingletonScript.is_load_area && !is_platform)
+			{
+				for (unit_unit = 0; unit_unit < SingletonScript.cargo_export.Length; unit_unit++)
+				{
+					if (cargo_index == SingletonScript.cargo_export[unit_unit])
+					{
+						SingletonScript.variable_bouquet[SingletonScript.cargo_export[unit_unit]]--; break;
+					}
+				}
+			}
+
+			// Springs are reset after every reparent, because a new parent can leave the local
+			// offsets displaced.
+			transform.parent = TrailerScript.Instance.transform;
+			InitialSpring();
+			is_platform = true;
+		}
+	}
+
+	// Left as a platform area
+	private void OnTriggerExit2D(Collider2D collision)
+	{
+		// is_platform guards against an exit without a matching enter, so the count never goes up
+		// twice.
+		if (collision.tag == "tag_platform" && is_platform)
+		{
+			if (SingletonScript.is_load_area)
+			{
+				for (unit_unit = 0; unit_unit < SingletonScript.cargo_export.Length; unit_unit++)
+				{
+					if (cargo_index == SingletonScript.cargo_export[unit_unit])
+					{
+						SingletonScript.variable_bouquet[SingletonScript.cargo_export[unit_unit]]++; break;
+					}
+				}
+			}
+
+			transform.parent = UnderlyingScript.Instance.scene_transform;
+			InitialSpring();
+			is_platform = false;
+		}
+	}
+
+	private void OnDestroy()
+	{
+		UnderlyingScript.Instance.camera_script.RemoveTarget(this);
+		if (!SingletonScript.is_load_area)
+		{
+			// A carried vehicle destroyed outside the load area adds its worth to wardrobe[158];
+			// it does not take a penalty the way cargo does.
+			SingletonScript.variable_wardrobe[158] += worth_value;
+			SingletonScript.CashUpdate();
+		}
+	}
+}

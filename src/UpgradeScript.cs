@@ -1,0 +1,155 @@
+using UnityEngine;
+
+/// <summary>
+/// Applies a vehicle's owned upgrades to its visuals, using its ten wardrobe slots starting at 10 *
+/// target_num.
+/// </summary>
+public class UpgradeScript : MonoBehaviour
+{
+    public bool is_electric;
+    public int target_num;
+    public int trailer_index;
+    public GameObject upgrade_0;
+    public GameObject upgrade_1;
+    public Transform[] spiring_transform;
+    public float suspension_difference;
+    public SpriteRenderer[] wheel_renderer;
+    public Sprite[] wheel_0;
+    public Sprite[] wheel_1;
+    public SpriteRenderer[] part_renderer;
+    public Sprite[] color_0;
+    public Sprite[] color_1;
+    private int unit_unit;
+
+    void Start()
+    {
+        // Offset 2 lowers the springs by suspension_difference.
+        if (SingletonScript.variable_wardrobe[10 * target_num + 2] > 1)
+        {
+            for (unit_unit = 0; unit_unit < spiring_transform.Length; unit_unit++)
+            {
+                spiring_transform[unit_unit].position = new Vector3(spiring_transform[unit_unit].position.x, spiring_transform[unit_unit].position.y - suspension_difference);
+            }
+        }
+        //------------------
+        if (SingletonScript.variable_wardrobe[10 * target_num + 3] > 1)
+        {
+            for (unit_unit = 0; unit_unit < wheel_renderer.Length; unit_unit++)
+            {
+                wheel_renderer[unit_unit].sprite = wheel_1[unit_unit];
+            }
+        }
+        //-----------------
+        if (SingletonScript.variable_wardrobe[10 * target_num + 4] > 1)
+        {
+            for (unit_unit = 0; unit_unit < part_renderer.Length; unit_unit++)
+            {
+                part_renderer[unit_unit].sprite = color_1[unit_unit];
+            }
+        }
+        //------------------
+        if (SingletonScript.variable_wardrobe[10 * target_num + 7] > 1)
+        {
+            if(upgrade_0 != null)
+            {
+                upgrade_0.SetActive(false);
+            }
+            if (upgrade_1 != null)
+            {
+                upgrade_1.SetActive(true);
+            }
+        }
+        else
+        {
+            if (upgrade_1 != null)
+            {
+                upgrade_1.SetActive(false);
+            }
+            if (upgrade_0 != null)
+            {
+                upgrade_0.SetActive(true);
+            }
+        }
+    }
+
+    //===================HANDLE TUNING
+    public void ConsiderationSpring()
+    {
+        if (SingletonScript.variable_wardrobe[10 * target_num + 2] > 1)
+        {
+            for (unit_unit = 0; unit_unit < spiring_transform.Length; unit_unit++)
+            {
+                spiring_transform[unit_unit].position = new Vector3(spiring_transform[unit_unit].position.x, spiring_transform[unit_unit].position.y - suspension_difference);
+            }
+        }
+        else
+        {
+            for (unit_unit = 0; unit_unit < spiring_transform.Length; unit_unit++)
+            {
+                spiring_transform[unit_unit].position = new Vector3(spiring_transform[unit_unit].position.x, spiring_transform[unit_unit].position.y + suspension_difference);
+            }
+        }
+    }
+
+    public void ConsiderationWheel()
+    {
+        if (SingletonScript.variable_wardrobe[10 * target_num + 3] > 1)
+        {
+            for (unit_unit = 0; unit_unit < wheel_renderer.Length; unit_unit++)
+            {
+                wheel_renderer[unit_unit].sprite = wheel_1[unit_unit];
+            }
+        }
+        else
+        {
+            for (unit_unit = 0; unit_unit < wheel_renderer.Length; unit_unit++)
+            {
+                wheel_renderer[unit_unit].sprite = wheel_0[unit_unit];
+            }
+        }
+    }
+
+    public void ConsiderationColor()
+    {
+        if (SingletonScript.variable_wardrobe[10 * target_num + 4] > 1)
+        {
+            for (unit_unit = 0; unit_unit < part_renderer.Length; unit_unit++)
+            {
+                part_renderer[unit_unit].sprite = color_1[unit_unit];
+            }
+        }
+        else
+        {
+            for (unit_unit = 0; unit_unit < part_renderer.Length; unit_unit++)
+            {
+                part_renderer[unit_unit].sprite = color_0[unit_unit];
+            }
+        }
+    }
+
+    public void ConsiderationUpgrade()
+    {
+        if (SingletonScript.variable_wardrobe[10 * target_num + 7] > 1)
+        {
+            if (upgrade_0 != null)
+            {
+                upgrade_0.SetActive(false);
+            }
+            if (upgrade_1 != null)
+            {
+                upgrade_1.SetActive(true);
+            }
+        }
+        else
+        {
+            if (upgrade_1 != null)
+            {
+                upgrade_1.SetActive(false);
+            }
+            if (upgrade_0 != null)
+            {
+                upgrade_0.SetActive(true);
+            }
+        }
+    }
+}

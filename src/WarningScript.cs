@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class WarningScript : MonoBehaviour
+{
+    float close_time;
+
+    private void OnEnable()
+    {
+        // The name string has to match the method name exactly, or Invoke will not find it.
+        Invoke("Comletion", 1.5f);
+    }
+
+    //==============CLOSE PANEL AFTER TIMER
+    void Comletion()
+    {
+        gameObject.SetActive(false);
+    }
+
+}
