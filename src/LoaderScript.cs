@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LoaderScript : MonoBehaviour
+{
+    public void Completion()
+    {
+        gameObject.SetActive(false);
+    }
+}

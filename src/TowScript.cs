@@ -1,0 +1,62 @@
+using UnityEngine;
+
+/// <summary>
+/// The tow truck: called through ControlScript, it couples to the truck's tow_coupler and pulls it
+/// until ControlScript's timer runs out.
+/// </summary>
+public class TowScript : MonoBehaviour
+{
+    public bool tow_call;
+    public bool tow_fix;
+    public HingeJoint2D coupler_joint;
+    public HingeJoint2D[] wheel_joint;
+    private AudioSource engine_sound;
+    private int unit_unit;
+
+    void Awake()
+    {
+        engine_sound = GetComponent<AudioSource>();
+    }
+
+    public void Preparation()
+    {
+        gameObject.SetActive(true);
+        transform.rotation = TransportScript.Instance.transform.rotation;
+        transform.position = TransportScript.Instance.tow_coupler.position;
+        coupler_joint.connectedBody = TransportScript.Instance.GetComponent<Rigidbody2D>();
+        coupler_joint.enabled = true;
+        tow_call = true;
+        tow_fix = true;
+        engine_sound.pitch = 0.6f;
+        engine_sound.Play();
+    }
+
+    public void Move(int speed_value, float pitch_value)
+    {
+        for (unit_unit = 0; unit_unit < wheel_joint.Length; unit_unit++)
+        {
+            JointMotor2D motor_motor = wheel_joint[unit_unit].motor;
+            motor_motor.motorSpeed = speed_value;
+            wheel_joint[unit_unit].motor = motor_motor;
+            wheel_joint[unit_unit].useMotor = true;
+        }
+        engine_sound.pitch = pitch_value;
+    }
+
+    public void Loose()
+    {
+        for (unit_unit = 0; unit_unit < wheel_joint.Length; unit_unit++)
+        {
+            wheel_joint[unit_unit].useMotor = false;
+        }
+    }
+
+    public void Completion()
+    {
+        coupler_joint.connectedBody = null;
+        coupler_joint.enabled = false;
+        tow_call = false;
+        tow_fix = false;
+        gameObject.SetActive(false);
+    }
+}
