@@ -61,7 +61,7 @@ namespace UnityEngine
             components.Add(transform);
             PlayerLoop.objects.Add(this);
             PlayerLoop.created?.Add(this);
-            foreach (var type in types.Where(t => t != typeof(RectTransform))) AddComponent(type);
+            foreach (var type in types.Where(t => !typeof(Transform).IsAssignableFrom(t))) AddComponent(type);
         }
 
         public bool activeSelf => self_active;
@@ -87,6 +87,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -163,6 +164,8 @@ namespace UnityEngine
             set => localRotation = Quaternion.Euler(value.x, value.y, value.z);
         }
 
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
         public Transform Find(string name) => children.FirstOrDefault(child => child.name == name);
     }
 
