@@ -41,11 +41,16 @@ public static class Game
         return output.ToString();
     }
 
-    /// <summary>The line of `show` for the object of that name, or null when it is not shown.</summary>
-    public static string Shown(string name) =>
-        Play("show").Split('\n').Select(line => line.Trim()).FirstOrDefault(line => line == name || line.StartsWith(name + " "));
+    /// <summary>The line of `show` for the object of that name (the first after the line of `after`), or null when it is not shown.</summary>
+    public static string Shown(string name, string after = "scene") =>
+        Play("show").Split('\n').Select(line => line.Trim()).SkipWhile(line => !line.StartsWith(after))
+            .FirstOrDefault(line => line == name || line.StartsWith(name + " "));
 
-    public static int Cash => SingletonScript.variable_wardrobe[151] / SingletonScript.variable_wardrobe[156];
+    public static int Cash
+    {
+        get => SingletonScript.variable_wardrobe[151] / SingletonScript.variable_wardrobe[156];
+        set => SingletonScript.variable_wardrobe[151] = value * SingletonScript.variable_wardrobe[156];
+    }
 
     public static string Prefs => File.ReadAllText(Path.Combine(folder, "PlayerPrefs.txt"));
 
