@@ -111,9 +111,11 @@ public static class Scenes
         // The controls of the truck, with the camera-drag area.
         underlying.transport_canvas = Make("transport_canvas", root, typeof(AudioSource), typeof(ControlScript));
         var control = underlying.control_script = underlying.transport_canvas.GetComponent<ControlScript>();
-        Fill(control);
+        control.tow_call_panel = Make("tow_call_panel", underlying.transport_canvas);
+        control.tow_timer_panel = Make("tow_timer_panel", underlying.transport_canvas);
         control.tow_price = Make<Text>("tow_price", control.tow_call_panel);
         control.tow_time_image = Make<Image>("tow_time_image", control.tow_timer_panel);
+        Fill(control);
         control.transmission_slider.onValueChanged.AddListener(value => control.Transmission());
         Make("camera_drag", underlying.transport_canvas, typeof(DifferenceScript));
         Panel(control.tow_call_panel);

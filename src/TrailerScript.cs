@@ -16,6 +16,8 @@ public class TrailerScript : MonoBehaviour
         Instance = this;
         // Kept under the shared root with the truck, so both outlive the scene loads.
         transform.parent = UnderlyingScript.Instance.basis_transform;
+        // The vehicle's scene shows the truck and trailer, even where the last journey ended on the map.
+        UnderlyingScript.Instance.basis_transform.gameObject.SetActive(true);
     }
 
     void Start()
@@ -23,6 +25,9 @@ public class TrailerScript : MonoBehaviour
         Preparation();
         UnderlyingScript.Instance.Completion();
         UnderlyingScript.Instance.loading_panel.SetActive(false);
+        // The map opens over the scene as in Switch(true): the truck waits hidden until a road
+        // brings it back.
+        UnderlyingScript.Instance.basis_transform.gameObject.SetActive(false);
     }
 
     void OnDestroy()

@@ -46,6 +46,12 @@ public static class Game
         Play("show").Split('\n').Select(line => line.Trim()).SkipWhile(line => !line.StartsWith(after))
             .FirstOrDefault(line => line == name || line.StartsWith(name + " "));
 
+    public static GameObject Find(string name) => PlayerLoop.all_objects.First(go => go.name == name);
+
+    /// <summary>Picks the vehicle and trailer in view and waits for the vehicle's scene, then, on_road, drives to the road.</summary>
+    public static string Depart(bool on_road = true) => Play("press garage.NextSwitch", "press garage.NextSwitch", "frames 2")
+        + (on_road ? Play("press underlying.Sceneload SceneRoad", "frames 2") : "");
+
     public static int Cash
     {
         get => SingletonScript.variable_wardrobe[151] / SingletonScript.variable_wardrobe[156];
