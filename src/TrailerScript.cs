@@ -25,9 +25,6 @@ public class TrailerScript : MonoBehaviour
         Preparation();
         UnderlyingScript.Instance.Completion();
         UnderlyingScript.Instance.loading_panel.SetActive(false);
-        // The map opens over the scene as in Switch(true): the truck waits hidden until a road
-        // brings it back.
-        UnderlyingScript.Instance.basis_transform.gameObject.SetActive(false);
     }
 
     void OnDestroy()

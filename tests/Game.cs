@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,7 @@ public static class Game
         Array.Clear(SingletonScript.variable_bouquet);
         Array.Clear(SingletonScript.variable_wardrobe);
         Array.Fill(SingletonScript.guide_value, 1);
+        typeof(SingletonScript).GetField("CashChange", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         folder = Path.Combine(Path.GetTempPath(), "truck-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(folder, "SavedGames"));
         if (prefs_text != null) File.WriteAllText(Path.Combine(folder, "PlayerPrefs.txt"), prefs_text);

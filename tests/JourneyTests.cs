@@ -137,7 +137,9 @@ public class JourneyTests
     public void SkiddingWheelRaisesDustOfTheRoadSurface()
     {
         Game.Start();
+        // Wheels take the surface when they are shown again, as the road does after the map.
         Game.Depart();
+        Game.Play("enter crossway_1 transport", "press underlying.Sceneload SceneRoad", "frames 2");
         Game.Play("slide transmission_slider 2", "press ControlScript.Gas true", "push wheel_0 1 1000", "touch wheel_0 ground");
         Assert.Equal("particles_system_1 emitted 1 rot 180 pos -1.5,0.2", Game.Shown("particles_system_1"));
         Game.Play("push wheel_0 6 1000", "touch wheel_0 ground");
