@@ -27,6 +27,10 @@ public class JourneyTests
         Assert.Equal(new Vector3(0, 0, -10), UnderlyingScript.Instance.camera_script.difference);
         Assert.Equal(3, UnderlyingScript.Instance.control_script.transmission_slider.maxValue);
         Assert.Equal("battery_sprite", UnderlyingScript.Instance.control_script.icon_image.sprite.name);
+        // An electric vehicle's charge costs 1 $ a unit.
+        SingletonScript.variable_bouquet[133] = 200;
+        Game.Play("press fuel_panel.IsPreparation 0");
+        Assert.Equal("price_text text \"-40 $\"", Game.Shown("price_text"));
     }
 
     [Fact]
