@@ -177,6 +177,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<(MonoBehaviour target, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
         internal static List<GameObject> created;
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static double now, fixed_time;
         public static bool quit { get; internal set; }
         public static IReadOnlyList<GameObject> all_objects => objects;
@@ -244,8 +245,10 @@ namespace UnityEngine
         /// <summary>Calls a method of that name, private ones too, if the object has one; an exception is logged as the engine does.</summary>
         public static void Send(Object target, string method_name, params object[] args)
         {
-            var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(m => m.Name == method_name && m.GetParameters().Length <= args.Length);
+            var key = (target.GetType(), method_name, args.Length);
+            if (!methods.TryGetValue(key, out var method))
+                methods[key] = method = key.Item1.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(m => m.Name == method_name && m.GetParameters().Length <= args.Length);
             if (method == null) return;
             try { method.Invoke(target, args.Take(method.GetParameters().Length).ToArray()); }
             catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
