@@ -63,12 +63,14 @@ public static class Host
                 case "enter":
                 case "leave":
                     string message = words[0] == "enter" ? "OnTriggerEnter2D" : "OnTriggerExit2D";
-                    Find(words[1]).SendMessage(message, Find(words[2]).GetComponent<Collider2D>());
-                    Find(words[2]).SendMessage(message, Find(words[1]).GetComponent<Collider2D>());
+                    GameObject trigger = Find(words[1]), other = Find(words[2]);
+                    trigger.SendMessage(message, other.GetComponent<Collider2D>());
+                    other.SendMessage(message, trigger.GetComponent<Collider2D>());
                     break;
                 case "touch":
-                    var contact = new ContactPoint2D { point = Find(words[1]).transform.position };
-                    Find(words[1]).SendMessage("OnCollisionStay2D", new Collision2D { collider = Find(words[2]).GetComponent<Collider2D>(), contacts = new[] { contact } });
+                    var toucher = Find(words[1]);
+                    var contact = new ContactPoint2D { point = toucher.transform.position };
+                    toucher.SendMessage("OnCollisionStay2D", new Collision2D { collider = Find(words[2]).GetComponent<Collider2D>(), contacts = new[] { contact } });
                     break;
                 case "push":
                     var body = Find(words[1]).GetComponent<Rigidbody2D>();

@@ -125,7 +125,7 @@ public static class Scenes
         underlying.map_canvas = Make("map_canvas", root, typeof(MapScript));
         var map = underlying.map_canvas.GetComponent<MapScript>();
         map.marker_transform = Make("marker_transform", underlying.map_canvas).transform;
-        map.crossway_transform = Enumerable.Range(0, 3).Select(index => Make("crossway_transform_" + index, underlying.map_canvas).transform).ToArray();
+        map.crossway_transform = MakeArray<Transform>("crossway_transform", underlying.map_canvas, 3);
         for (int unit_unit = 0; unit_unit < 3; unit_unit++)
         {
             map.crossway_transform[unit_unit].localPosition = new Vector3(2 * unit_unit, unit_unit);
