@@ -37,8 +37,7 @@ public class CraneScript : MonoBehaviour
 		// layout.
 		horizontal_slider.transform.localPosition = new Vector3(-1, 6.35f, 0);
 		vertical_slider.transform.localPosition = new Vector3(-0.42f, 2.9f, 0);
-		// This quaternion is all zeros, not the identity.
-		coupler_hinge.transform.localRotation = new Quaternion(0, 0, 0, 0);
+		coupler_hinge.transform.localRotation = Quaternion.identity;
 		gameObject.SetActive(true);
 		is_coupling = false;
 	}

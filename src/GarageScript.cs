@@ -819,6 +819,13 @@ public class GarageScript : MonoBehaviour
             driver_select[SingletonScript.variable_bouquet[122]].sprite = unselect_sprite;
             driver_select[0].sprite = select_sprite;
             SingletonScript.variable_bouquet[122] = 0;
+
+            unit_unit = 0;
+            while (unit_unit < driver_renderer.Length)
+            {
+                driver_renderer[unit_unit].sprite = driver_sprite[0];
+                ++unit_unit;
+            }
         }
     }
 

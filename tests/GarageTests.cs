@@ -135,6 +135,7 @@ public class GarageTests
         Assert.Equal("driver_select_2 sprite select_sprite", Game.Shown("driver_select_2"));
         Game.Play("press garage.ChangeDriver 0");
         Assert.Equal(0, SingletonScript.variable_bouquet[122]);
+        Assert.Equal("driver_renderer sprite driver_sprite_0", Game.Shown("driver_renderer"));
     }
 
     [Fact]

@@ -28,6 +28,8 @@ namespace UnityEngine
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
+        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+
         public static Quaternion Euler(float x, float y, float z) =>
             new Quaternion(0, 0, (float)Math.Sin(z * Math.PI / 360), (float)Math.Cos(z * Math.PI / 360));
 
