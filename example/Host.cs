@@ -49,7 +49,7 @@ public static class Host
             switch (words[0])
             {
                 case "frames":
-                    for (int unit_unit = 0; unit_unit < int.Parse(words[1]) && !PlayerLoop.quit; unit_unit++)
+                    for (int index = 0; index < int.Parse(words[1]) && !PlayerLoop.quit; index++)
                     {
                         PlayerLoop.Frame();
                     }
@@ -182,9 +182,9 @@ public static class Host
             line.Append(" pos " + Text(position.x) + "," + Text(position.y));
         }
         Console.WriteLine(line);
-        for (int unit_unit = 0; unit_unit < go.transform.childCount; unit_unit++)
+        for (int index = 0; index < go.transform.childCount; index++)
         {
-            ShowObject(go.transform.GetChild(unit_unit).gameObject, depth + 1);
+            ShowObject(go.transform.GetChild(index).gameObject, depth + 1);
         }
     }
 

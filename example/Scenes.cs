@@ -17,10 +17,10 @@ public static class Scenes
         SceneManager.Register("SceneRoot", 0, BuildRoot);
         SceneManager.Register("SceneGarage", 1, BuildGarage);
         SceneManager.Register("ScenePrize", 3, () => { });
-        for (int unit_unit = 0; unit_unit < transport_count; unit_unit++)
+        for (int index = 0; index < transport_count; index++)
         {
-            int transport_index = unit_unit;
-            SceneManager.Register("Transport_" + unit_unit, 4 + unit_unit, () => BuildTransport(transport_index));
+            int transport_index = index;
+            SceneManager.Register("Transport_" + index, 4 + index, () => BuildTransport(transport_index));
         }
         SceneManager.Register("SceneFactory", 16, BuildFactory);
         SceneManager.Register("SceneRoad", 31, BuildRoad);
@@ -126,9 +126,9 @@ public static class Scenes
         var map = underlying.map_canvas.GetComponent<MapScript>();
         map.marker_transform = Make("marker_transform", underlying.map_canvas).transform;
         map.crossway_transform = MakeArray<Transform>("crossway_transform", underlying.map_canvas, 3);
-        for (int unit_unit = 0; unit_unit < 3; unit_unit++)
+        for (int index = 0; index < 3; index++)
         {
-            map.crossway_transform[unit_unit].localPosition = new Vector3(2 * unit_unit, unit_unit);
+            map.crossway_transform[index].localPosition = new Vector3(2 * index, index);
         }
         var fuel_panel = Make("fuel_panel", underlying.map_canvas, typeof(FuelPanelScript));
         var fuel = fuel_panel.GetComponent<FuelPanelScript>();
@@ -183,14 +183,14 @@ public static class Scenes
         garage.transport_set = Make("transport_set", go);
         garage.upgrade_script = new UpgradeScript[transport_count];
         garage.driver_renderer = new SpriteRenderer[transport_count];
-        for (int unit_unit = 0; unit_unit < transport_count; unit_unit++)
+        for (int index = 0; index < transport_count; index++)
         {
-            var transport = Make("transport_" + unit_unit, garage.transport_set);
-            transport.transform.localPosition = new Vector3(20 * unit_unit, 0);
-            var upgrade = garage.upgrade_script[unit_unit] = transport.AddComponent<UpgradeScript>();
-            upgrade.target_num = unit_unit;
-            upgrade.is_electric = IsElectric(unit_unit);
-            upgrade.trailer_index = unit_unit * 5 / transport_count;
+            var transport = Make("transport_" + index, garage.transport_set);
+            transport.transform.localPosition = new Vector3(20 * index, 0);
+            var upgrade = garage.upgrade_script[index] = transport.AddComponent<UpgradeScript>();
+            upgrade.target_num = index;
+            upgrade.is_electric = IsElectric(index);
+            upgrade.trailer_index = index * 5 / transport_count;
             upgrade.suspension_difference = 0.2f;
             upgrade.spiring_transform = MakeArray<Transform>("spiring_transform", transport, 2);
             upgrade.wheel_renderer = MakeArray<SpriteRenderer>("wheel_renderer", transport, 2);
@@ -203,12 +203,12 @@ public static class Scenes
             upgrade.wheel_renderer[0].sprite = upgrade.wheel_0[0];
             upgrade.wheel_renderer[1].sprite = upgrade.wheel_0[1];
             upgrade.part_renderer[0].sprite = upgrade.color_0[0];
-            garage.driver_renderer[unit_unit] = Make<SpriteRenderer>("driver_renderer", transport);
+            garage.driver_renderer[index] = Make<SpriteRenderer>("driver_renderer", transport);
         }
         garage.trailer_set = Make("trailer_set", go);
-        for (int unit_unit = 0; unit_unit < 15; unit_unit++)
+        for (int index = 0; index < 15; index++)
         {
-            Make("trailer_" + unit_unit, garage.trailer_set).transform.localPosition = new Vector3(20 * unit_unit, 0);
+            Make("trailer_" + index, garage.trailer_set).transform.localPosition = new Vector3(20 * index, 0);
         }
         garage.category_sprite = Sprites("category_sprite", 3);
         garage.driver_sprite = Sprites("driver_sprite", 4);
@@ -243,11 +243,11 @@ public static class Scenes
         transport.motor_speed = 1500 + 100 * transport_index;
         transport.camera_size = 6;
         transport.wheel_ratio = 1.2f;
-        for (int unit_unit = 0; unit_unit < 2; unit_unit++)
+        for (int index = 0; index < 2; index++)
         {
-            var wheel = Make("wheel_" + unit_unit, truck, typeof(Rigidbody2D), typeof(Collider2D), typeof(HingeJoint2D), typeof(WheelScript));
-            wheel.transform.localPosition = new Vector3(3 * unit_unit - 1.5f, -0.8f);
-            wheel.GetComponent<WheelScript>().front_front = unit_unit == 1;
+            var wheel = Make("wheel_" + index, truck, typeof(Rigidbody2D), typeof(Collider2D), typeof(HingeJoint2D), typeof(WheelScript));
+            wheel.transform.localPosition = new Vector3(3 * index - 1.5f, -0.8f);
+            wheel.GetComponent<WheelScript>().front_front = index == 1;
         }
         Fill(transport);
         transport.tow_coupler.localPosition = new Vector3(2.5f, 0);
@@ -283,12 +283,12 @@ public static class Scenes
     {
         BuildArea(true, 3).cargo_export = new[] { 2, 4, 51 };
         // Under the crane's hook in its start pose.
-        for (int unit_unit = 0; unit_unit < 2; unit_unit++)
+        for (int index = 0; index < 2; index++)
         {
-            var cargo = Make("cargo_" + unit_unit, null, typeof(Collider2D), typeof(Rigidbody2D), typeof(CargoScript));
-            cargo.transform.position = new Vector3(8.58f + 0.6f * unit_unit, 8.25f);
-            cargo.GetComponent<CargoScript>().cargo_index = 2 + 2 * unit_unit;
-            cargo.GetComponent<CargoScript>().worth_value = 10 + 5 * unit_unit;
+            var cargo = Make("cargo_" + index, null, typeof(Collider2D), typeof(Rigidbody2D), typeof(CargoScript));
+            cargo.transform.position = new Vector3(8.58f + 0.6f * index, 8.25f);
+            cargo.GetComponent<CargoScript>().cargo_index = 2 + 2 * index;
+            cargo.GetComponent<CargoScript>().worth_value = 10 + 5 * index;
         }
         var car = Make("car_0", null, typeof(Collider2D), typeof(Rigidbody2D), typeof(AudioSource));
         car.transform.position = new Vector3(-10, 0);

@@ -11,7 +11,7 @@ public class CameraScript : MonoBehaviour
     private List<CargoTransportScript> target_list = new List<CargoTransportScript>();
     // 0 is the truck, 1 and up the carried vehicles in target_list.
     private int target_index;
-    private int unit_unit;
+    private int index;
 
     void LateUpdate()
     {
@@ -58,9 +58,9 @@ public class CameraScript : MonoBehaviour
     {
         target_index = (target_index + 1) % (target_list.Count + 1);
         TransportScript.Instance.SwitchTarget(target_index == 0);
-        for (unit_unit = 0; unit_unit < target_list.Count; unit_unit++)
+        for (index = 0; index < target_list.Count; index++)
         {
-            target_list[unit_unit].SwitchTarget(target_index == unit_unit + 1);
+            target_list[index].SwitchTarget(target_index == index + 1);
         }
         UnderlyingScript.Instance.control_script.SwitchTarget();
     }

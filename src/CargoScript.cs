@@ -7,7 +7,7 @@ public class CargoScript : MonoBehaviour
 	public bool is_used;
 	public bool is_platform;
 
-	private int unit_unit;
+	private int index;
 
 	// Init platform area
 	private void OnTriggerEnter2D(Collider2D collision)
@@ -18,11 +18,11 @@ public class CargoScript : MonoBehaviour
 		{
 			// Takes off one unit from the first entry of cargo_export that matches cargo_index; if
 			// none matches, the count stays the same but the cargo is still parented.
-			for (unit_unit = 0; unit_unit < SingletonScript.cargo_export.Length; unit_unit++)
+			for (index = 0; index < SingletonScript.cargo_export.Length; index++)
 			{
-				if (cargo_index == SingletonScript.cargo_export[unit_unit])
+				if (cargo_index == SingletonScript.cargo_export[index])
 				{
-					SingletonScript.variable_bouquet[SingletonScript.cargo_export[unit_unit]]--; break;
+					SingletonScript.variable_bouquet[SingletonScript.cargo_export[index]]--; break;
 				}
 			}
 		
@@ -49,11 +49,11 @@ public class CargoScript : MonoBehaviour
 			} else
 			if (!is_used && is_platform)
 			{
-				for (unit_unit = 0; unit_unit < SingletonScript.cargo_export.Length; unit_unit++)
+				for (index = 0; index < SingletonScript.cargo_export.Length; index++)
 				{
-					if (cargo_index == SingletonScript.cargo_export[unit_unit])
+					if (cargo_index == SingletonScript.cargo_export[index])
 					{
-						SingletonScript.variable_bouquet[SingletonScript.cargo_export[unit_unit]]++; break;
+						SingletonScript.variable_bouquet[SingletonScript.cargo_export[index]]++; break;
 					}
 				}
 
@@ -72,11 +72,11 @@ public class CargoScript : MonoBehaviour
 	{
 		if (is_platform)
 		{
-			for (unit_unit = 0; unit_unit < SingletonScript.cargo_export.Length; unit_unit++)
+			for (index = 0; index < SingletonScript.cargo_export.Length; index++)
 			{
-				if (cargo_index == SingletonScript.cargo_export[unit_unit])
+				if (cargo_index == SingletonScript.cargo_export[index])
 				{
-					SingletonScript.variable_bouquet[SingletonScript.cargo_export[unit_unit]]++; break;
+					SingletonScript.variable_bouquet[SingletonScript.cargo_export[index]]++; break;
 				}
 			}
 

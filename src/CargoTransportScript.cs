@@ -20,7 +20,7 @@ public class CargoTransportScript : MonoBehaviour
 	private float pitch_value;
 	private float pitch_new;
 
-	private int unit_unit;
+	private int index;
 
 	private void Awake()
 	{
@@ -29,7 +29,7 @@ public class CargoTransportScript : MonoBehaviour
 		// Spring rest positions are saved once, so InitialSpring can snap them back whenever the
 		// vehicle is re-enabled or reparented.
 		inital_position = new Vector3[spring_transform.Length];
-		for (unit_unit = 0; unit_unit < spring_transform.Length; unit_unit++) inital_position[unit_unit] = spring_transform[unit_unit].localPosition;
+		for (index = 0; index < spring_transform.Length; index++) inital_position[index] = spring_transform[index].localPosition;
 		// Registers with the camera for the whole object lifetime; OnDestroy removes it.
 		UnderlyingScript.Instance.camera_script.AddTarget(this);
 	}
@@ -49,7 +49,7 @@ public class CargoTransportScript : MonoBehaviour
 
 	private void InitialSpring()
 	{
-		for (unit_unit = 0; unit_unit < spring_transform.Length; unit_unit++) spring_transform[unit_unit].localPosition = inital_position[unit_unit];
+		for (index = 0; index < spring_transform.Length; index++) spring_transform[index].localPosition = inital_position[index];
 	}
 
 	public void SwitchTarget(bool is_bool)
@@ -82,13 +82,13 @@ public class CargoTransportScript : MonoBehaviour
 
 	public void Move(int speed_value)
 	{
-		for (unit_unit = 0; unit_unit < wheel_joint.Length; unit_unit++)
+		for (index = 0; index < wheel_joint.Length; index++)
 		{
-			JointMotor2D motor_2d = wheel_joint[unit_unit].motor;
+			JointMotor2D motor_2d = wheel_joint[index].motor;
 			// speed_ratio must be at least as long as wheel_joint; each wheel motor gets the input
 			// speed times its own ratio.
-			motor_2d.motorSpeed = speed_value * speed_ratio[unit_unit];
-			wheel_joint[unit_unit].motor = motor_2d;
+			motor_2d.motorSpeed = speed_value * speed_ratio[index];
+			wheel_joint[index].motor = motor_2d;
 		}
 
 		if (speed_value == 0)
@@ -112,11 +112,11 @@ public class CargoTransportScript : MonoBehaviour
 			// trailer in any case so it rides along.
 			if (SingletonScript.is_load_area && !is_platform)
 			{
-				for (unit_unit = 0; unit_unit < SingletonScript.cargo_export.Length; unit_unit++)
+				for (index = 0; index < SingletonScript.cargo_export.Length; index++)
 				{
-					if (cargo_index == SingletonScript.cargo_export[unit_unit])
+					if (cargo_index == SingletonScript.cargo_export[index])
 					{
-						SingletonScript.variable_bouquet[SingletonScript.cargo_export[unit_unit]]--; break;
+						SingletonScript.variable_bouquet[SingletonScript.cargo_export[index]]--; break;
 					}
 				}
 			}
@@ -138,11 +138,11 @@ public class CargoTransportScript : MonoBehaviour
 		{
 			if (SingletonScript.is_load_area)
 			{
-				for (unit_unit = 0; unit_unit < SingletonScript.cargo_export.Length; unit_unit++)
+				for (index = 0; index < SingletonScript.cargo_export.Length; index++)
 				{
-					if (cargo_index == SingletonScript.cargo_export[unit_unit])
+					if (cargo_index == SingletonScript.cargo_export[index])
 					{
-						SingletonScript.variable_bouquet[SingletonScript.cargo_export[unit_unit]]++; break;
+						SingletonScript.variable_bouquet[SingletonScript.cargo_export[index]]++; break;
 					}
 				}
 			}

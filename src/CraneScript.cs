@@ -27,7 +27,7 @@ public class CraneScript : MonoBehaviour
 
 	private List<Collider2D> cargo_list = new List<Collider2D>();
 	private bool is_coupling = false;
-	private int unit_unit;
+	private int index;
 
 	public void Preparation()
 	{
@@ -93,15 +93,15 @@ public class CraneScript : MonoBehaviour
 			// arm.
 			Collider2D[] cargo_area = Physics2D.OverlapBoxAll(collider_transform.position, new Vector2(2.2f, 0.9f), collider_transform.parent.localEulerAngles.z);
 
-			for (unit_unit = 0; unit_unit < cargo_area.Length; unit_unit++)
-			if (cargo_area[unit_unit].GetComponent<CargoScript>()   && !cargo_area[unit_unit].GetComponent<CargoScript>().is_used)
-			{ cargo_area[unit_unit].GetComponent<CargoScript>().is_used = true;
+			for (index = 0; index < cargo_area.Length; index++)
+			if (cargo_area[index].GetComponent<CargoScript>()   && !cargo_area[index].GetComponent<CargoScript>().is_used)
+			{ cargo_area[index].GetComponent<CargoScript>().is_used = true;
 			// Computation runs before the joint is added, so the trailer count and parent are
 			// released first.
-			cargo_area[unit_unit].GetComponent<CargoScript>().Computation();
-			cargo_area[unit_unit].gameObject.AddComponent<FixedJoint2D>();
-			cargo_area[unit_unit].GetComponent<FixedJoint2D>().connectedBody = coupler_rb;
-			cargo_list.Add(cargo_area[unit_unit]); }
+			cargo_area[index].GetComponent<CargoScript>().Computation();
+			cargo_area[index].gameObject.AddComponent<FixedJoint2D>();
+			cargo_area[index].GetComponent<FixedJoint2D>().connectedBody = coupler_rb;
+			cargo_list.Add(cargo_area[index]); }
 			// Coupling counts as on even when nothing was in reach; the next press then just
 			// releases an empty list.
 			is_coupling = true;
@@ -110,15 +110,15 @@ public class CraneScript : MonoBehaviour
 		{
 			coupler_renderer.sprite = unfix_sprite; button_renderer.sprite = unfix_button_sprite;
 
-			for (unit_unit = 0; unit_unit < cargo_list.Count; unit_unit++)
+			for (index = 0; index < cargo_list.Count; index++)
 			{
 				// The object is disabled and re-enabled around the joint removal so that trigger
 				// enter runs again, and the cargo is counted on the trailer if it is over the
 				// platform.
-				cargo_list[unit_unit].gameObject.SetActive(false);
-                Destroy(cargo_list[unit_unit].GetComponent<FixedJoint2D>());
-				cargo_list[unit_unit].GetComponent<CargoScript>().is_used = false;
-				cargo_list[unit_unit].gameObject.SetActive(true);
+				cargo_list[index].gameObject.SetActive(false);
+                Destroy(cargo_list[index].GetComponent<FixedJoint2D>());
+				cargo_list[index].GetComponent<CargoScript>().is_used = false;
+				cargo_list[index].gameObject.SetActive(true);
 			}
 
 			cargo_list.Clear();

@@ -57,7 +57,7 @@ public class GarageScript : MonoBehaviour
 
     private int target_target;
     private int dummy_unit;
-    private int unit_unit;
+    private int index;
     private bool is_switch;
     private bool is_status;
 
@@ -71,11 +71,11 @@ public class GarageScript : MonoBehaviour
             SingletonScript.guide_value[0] = 0;
         }
 
-        unit_unit = 0;
-        while(unit_unit < driver_renderer.Length)
+        index = 0;
+        while(index < driver_renderer.Length)
         {
-            driver_renderer[unit_unit].sprite = driver_sprite[SingletonScript.variable_bouquet[122]];
-            ++unit_unit;
+            driver_renderer[index].sprite = driver_sprite[SingletonScript.variable_bouquet[122]];
+            ++index;
         }
 
         target_target = SingletonScript.variable_bouquet[120];
@@ -606,36 +606,36 @@ public class GarageScript : MonoBehaviour
 
         upgrade_panel.SetActive(true);
 
-        unit_unit = 0;
-        while(unit_unit < upgrade_price.Length)
+        index = 0;
+        while(index < upgrade_price.Length)
         {
             // Part states are kept per vehicle in blocks of 10: 0 means not bought, 1 means owned
             // but off, and 2 means owned and on.
-            if(SingletonScript.variable_wardrobe[10 * target_target + unit_unit] > 0)
+            if(SingletonScript.variable_wardrobe[10 * target_target + index] > 0)
             {
-                if(SingletonScript.variable_wardrobe[10 * target_target + unit_unit] > 1)
+                if(SingletonScript.variable_wardrobe[10 * target_target + index] > 1)
                 {
-                    upgrade_price[unit_unit].gameObject.SetActive(false);
-                    upgrade_select[unit_unit].gameObject.SetActive(true);
-                    upgrade_select[unit_unit].sprite = select_sprite;
+                    upgrade_price[index].gameObject.SetActive(false);
+                    upgrade_select[index].gameObject.SetActive(true);
+                    upgrade_select[index].sprite = select_sprite;
                 }
                 else
                 {
-                    upgrade_price[unit_unit].gameObject.SetActive(false);
-                    upgrade_select[unit_unit].gameObject.SetActive(true);
-                    upgrade_select[unit_unit].sprite = unselect_sprite;
+                    upgrade_price[index].gameObject.SetActive(false);
+                    upgrade_select[index].gameObject.SetActive(true);
+                    upgrade_select[index].sprite = unselect_sprite;
                 }
             }
             else
             {
-                upgrade_price[unit_unit].gameObject.SetActive(true);
+                upgrade_price[index].gameObject.SetActive(true);
                 // A part's price is 800, plus 100 per part index, plus 300 per vehicle index. For
                 // example, part 3 on vehicle 2 costs 1700.
-                upgrade_price[unit_unit].text = (800 + (unit_unit * 100) + (target_target * 300)).ToString() + " $";
-                upgrade_select[unit_unit].gameObject.SetActive(false);
+                upgrade_price[index].text = (800 + (index * 100) + (target_target * 300)).ToString() + " $";
+                upgrade_select[index].gameObject.SetActive(false);
             }
 
-            ++unit_unit;
+            ++index;
         }
     }
 
@@ -753,29 +753,29 @@ public class GarageScript : MonoBehaviour
                 driver_select[0].sprite = unselect_sprite;
             }
 
-            unit_unit = 1;
-            while (unit_unit < driver_select.Length)
+            index = 1;
+            while (index < driver_select.Length)
             {
                 // Driver ownership flags start at slot 190 for driver 1. Driver 0 needs no flag.
-                if (SingletonScript.variable_wardrobe[189 + unit_unit] > 0)
+                if (SingletonScript.variable_wardrobe[189 + index] > 0)
                 {
-                    driver_price[unit_unit - 1].SetActive(false);
-                    if (SingletonScript.variable_bouquet[122] == unit_unit)
+                    driver_price[index - 1].SetActive(false);
+                    if (SingletonScript.variable_bouquet[122] == index)
                     {
-                        driver_select[unit_unit].sprite = select_sprite;
+                        driver_select[index].sprite = select_sprite;
                     }
                     else
                     {
-                        driver_select[unit_unit].sprite = unselect_sprite;
+                        driver_select[index].sprite = unselect_sprite;
                     }
                 }
                 else
                 {
-                    driver_price[unit_unit - 1].SetActive(true);
-                    driver_select[unit_unit].gameObject.SetActive(false);
+                    driver_price[index - 1].SetActive(true);
+                    driver_select[index].gameObject.SetActive(false);
                 }
 
-                ++unit_unit;
+                ++index;
             }
         }
     }
@@ -794,11 +794,11 @@ public class GarageScript : MonoBehaviour
                     driver_select[driver_num].sprite = select_sprite;
                     SingletonScript.variable_bouquet[122] = driver_num;
 
-                    unit_unit = 0;
-                    while (unit_unit < driver_renderer.Length)
+                    index = 0;
+                    while (index < driver_renderer.Length)
                     {
-                        driver_renderer[unit_unit].sprite = driver_sprite[SingletonScript.variable_bouquet[122]];
-                        ++unit_unit;
+                        driver_renderer[index].sprite = driver_sprite[SingletonScript.variable_bouquet[122]];
+                        ++index;
                     }
                 }
                 else
@@ -820,11 +820,11 @@ public class GarageScript : MonoBehaviour
             driver_select[0].sprite = select_sprite;
             SingletonScript.variable_bouquet[122] = 0;
 
-            unit_unit = 0;
-            while (unit_unit < driver_renderer.Length)
+            index = 0;
+            while (index < driver_renderer.Length)
             {
-                driver_renderer[unit_unit].sprite = driver_sprite[0];
-                ++unit_unit;
+                driver_renderer[index].sprite = driver_sprite[0];
+                ++index;
             }
         }
     }
@@ -844,11 +844,11 @@ public class GarageScript : MonoBehaviour
 
             SingletonScript.variable_bouquet[122] = dummy_unit;
 
-            unit_unit = 0;
-            while (unit_unit < driver_renderer.Length)
+            index = 0;
+            while (index < driver_renderer.Length)
             {
-                driver_renderer[unit_unit].sprite = driver_sprite[SingletonScript.variable_bouquet[122]];
-                ++unit_unit;
+                driver_renderer[index].sprite = driver_sprite[SingletonScript.variable_bouquet[122]];
+                ++index;
             }
         }
         else

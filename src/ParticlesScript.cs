@@ -8,7 +8,7 @@ public class ParticlesScript : MonoBehaviour
     public static ParticlesScript particles_script;
     public Transform[] particles_transform;
     public ParticleSystem[] particles_system;
-    private int unit_unit;
+    private int index;
 
     void Awake()
     {
@@ -18,9 +18,9 @@ public class ParticlesScript : MonoBehaviour
     // 1 while driving forward, -1 in reverse: the dust flies off behind the turning wheels.
     public void ChangeDirection(int direction_value)
     {
-        for (unit_unit = 0; unit_unit < particles_transform.Length; unit_unit++)
+        for (index = 0; index < particles_transform.Length; index++)
         {
-            particles_transform[unit_unit].localEulerAngles = new Vector3(0f, 0f, direction_value > 0 ? 0f : 180f);
+            particles_transform[index].localEulerAngles = new Vector3(0f, 0f, direction_value > 0 ? 0f : 180f);
         }
     }
 }

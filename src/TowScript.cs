@@ -11,7 +11,7 @@ public class TowScript : MonoBehaviour
     public HingeJoint2D coupler_joint;
     public HingeJoint2D[] wheel_joint;
     private AudioSource engine_sound;
-    private int unit_unit;
+    private int index;
 
     void Awake()
     {
@@ -33,21 +33,21 @@ public class TowScript : MonoBehaviour
 
     public void Move(int speed_value, float pitch_value)
     {
-        for (unit_unit = 0; unit_unit < wheel_joint.Length; unit_unit++)
+        for (index = 0; index < wheel_joint.Length; index++)
         {
-            JointMotor2D motor_motor = wheel_joint[unit_unit].motor;
+            JointMotor2D motor_motor = wheel_joint[index].motor;
             motor_motor.motorSpeed = speed_value;
-            wheel_joint[unit_unit].motor = motor_motor;
-            wheel_joint[unit_unit].useMotor = true;
+            wheel_joint[index].motor = motor_motor;
+            wheel_joint[index].useMotor = true;
         }
         engine_sound.pitch = pitch_value;
     }
 
     public void Loose()
     {
-        for (unit_unit = 0; unit_unit < wheel_joint.Length; unit_unit++)
+        for (index = 0; index < wheel_joint.Length; index++)
         {
-            wheel_joint[unit_unit].useMotor = false;
+            wheel_joint[index].useMotor = false;
         }
     }
 

@@ -25,7 +25,7 @@ public class TransportScript : MonoBehaviour
     private bool is_fuel;
     private bool is_target;
     private bool full_drive;
-    int unit_unit;
+    int index;
     private int cycle_cycle;
     private int consumption_cycle;
     private float pitch_value;
@@ -87,15 +87,15 @@ public class TransportScript : MonoBehaviour
         wheel_script = FindObjectsOfType<WheelScript>();
         wheel_joint = new HingeJoint2D[wheel_script.Length];
         int motor_unit = 0;
-        for (unit_unit = 0; unit_unit < wheel_script.Length; unit_unit++)
+        for (index = 0; index < wheel_script.Length; index++)
         {
-            wheel_joint[unit_unit] = wheel_script[unit_unit].gameObject.GetComponent<HingeJoint2D>();
+            wheel_joint[index] = wheel_script[index].gameObject.GetComponent<HingeJoint2D>();
             // Counts driven wheels: all wheels with full drive, otherwise only the rear ones.
             if (full_drive)
             {
                 motor_unit++;
             }
-            else if (!wheel_joint[unit_unit].GetComponent<WheelScript>().front_front)
+            else if (!wheel_joint[index].GetComponent<WheelScript>().front_front)
             {
                 motor_unit++;
             }
@@ -207,29 +207,29 @@ public class TransportScript : MonoBehaviour
                     pitch_ratio = 4f;
                     //------------------------------------------
                     ParticlesScript.particles_script.ChangeDirection(1);
-                    for (unit_unit = 0; unit_unit < wheel_joint.Length; unit_unit++)
+                    for (index = 0; index < wheel_joint.Length; index++)
                     {
-                        if (!wheel_script[unit_unit].front_front)
+                        if (!wheel_script[index].front_front)
                         {
-                            JointMotor2D motor_motor = wheel_joint[unit_unit].motor;
+                            JointMotor2D motor_motor = wheel_joint[index].motor;
                             motor_motor.maxMotorTorque = motor_power;
                             motor_motor.motorSpeed = -motor_speed;
-                            wheel_joint[unit_unit].motor = motor_motor;
-                            wheel_joint[unit_unit].useMotor = true;
+                            wheel_joint[index].motor = motor_motor;
+                            wheel_joint[index].useMotor = true;
                         }
-                        else if (full_drive && wheel_script[unit_unit].front_front)
+                        else if (full_drive && wheel_script[index].front_front)
                         {
-                            JointMotor2D motor_motor = wheel_joint[unit_unit].motor;
+                            JointMotor2D motor_motor = wheel_joint[index].motor;
                             motor_motor.maxMotorTorque = motor_power;
                             // Front wheels spin scaled by wheel_ratio, so wheels of different size
                             // can keep pace.
                             motor_motor.motorSpeed = -motor_speed * wheel_ratio;
-                            wheel_joint[unit_unit].motor = motor_motor;
-                            wheel_joint[unit_unit].useMotor = true;
+                            wheel_joint[index].motor = motor_motor;
+                            wheel_joint[index].useMotor = true;
                         }
                         else
                         {
-                            wheel_joint[unit_unit].useMotor = false;
+                            wheel_joint[index].useMotor = false;
                         }
                     }
                 }
@@ -238,27 +238,27 @@ public class TransportScript : MonoBehaviour
                     pitch_ratio = 4f;
                     //--------------------------
                     ParticlesScript.particles_script.ChangeDirection(-1);
-                    for (unit_unit = 0; unit_unit < wheel_joint.Length; unit_unit++)
+                    for (index = 0; index < wheel_joint.Length; index++)
                     {
-                        if (!wheel_script[unit_unit].front_front)
+                        if (!wheel_script[index].front_front)
                         {
-                            JointMotor2D motor_motor = wheel_joint[unit_unit].motor;
+                            JointMotor2D motor_motor = wheel_joint[index].motor;
                             motor_motor.maxMotorTorque = motor_power;
                             motor_motor.motorSpeed = motor_speed;
-                            wheel_joint[unit_unit].motor = motor_motor;
-                            wheel_joint[unit_unit].useMotor = true;
+                            wheel_joint[index].motor = motor_motor;
+                            wheel_joint[index].useMotor = true;
                         }
-                        else if (full_drive && wheel_script[unit_unit].front_front)
+                        else if (full_drive && wheel_script[index].front_front)
                         {
-                            JointMotor2D motor_motor = wheel_joint[unit_unit].motor;
+                            JointMotor2D motor_motor = wheel_joint[index].motor;
                             motor_motor.maxMotorTorque = motor_power;
                             motor_motor.motorSpeed = motor_speed * wheel_ratio;
-                            wheel_joint[unit_unit].motor = motor_motor;
-                            wheel_joint[unit_unit].useMotor = true;
+                            wheel_joint[index].motor = motor_motor;
+                            wheel_joint[index].useMotor = true;
                         }
                         else
                         {
-                            wheel_joint[unit_unit].useMotor = false;
+                            wheel_joint[index].useMotor = false;
                         }
                     }
                 }
@@ -268,27 +268,27 @@ public class TransportScript : MonoBehaviour
                     pitch_ratio = 6f;
                     //--------------------------
                     ParticlesScript.particles_script.ChangeDirection(-1);
-                    for (unit_unit = 0; unit_unit < wheel_joint.Length; unit_unit++)
+                    for (index = 0; index < wheel_joint.Length; index++)
                     {
-                        if (!wheel_script[unit_unit].front_front)
+                        if (!wheel_script[index].front_front)
                         {
-                            JointMotor2D motor_motor = wheel_joint[unit_unit].motor;  //get the motor properties
+                            JointMotor2D motor_motor = wheel_joint[index].motor;  //get the motor properties
                             motor_motor.maxMotorTorque = motor_power * 0.6f;  //set the required torque
                             motor_motor.motorSpeed = motor_speed * 1.5f; //set the required speed
-                            wheel_joint[unit_unit].motor = motor_motor;  //set the motor properties on the jount
-                            wheel_joint[unit_unit].useMotor = true; //to turn on the motor after it has been adjusted
+                            wheel_joint[index].motor = motor_motor;  //set the motor properties on the jount
+                            wheel_joint[index].useMotor = true; //to turn on the motor after it has been adjusted
                         }
-                        else if (full_drive && wheel_script[unit_unit].front_front)
+                        else if (full_drive && wheel_script[index].front_front)
                         {
-                            JointMotor2D motor_motor = wheel_joint[unit_unit].motor;  //get the motor properties
+                            JointMotor2D motor_motor = wheel_joint[index].motor;  //get the motor properties
                             motor_motor.maxMotorTorque = motor_power * 0.6f;  //set the required torque
                             motor_motor.motorSpeed = motor_speed * 1.5f * wheel_ratio; //set the required speed
-                            wheel_joint[unit_unit].motor = motor_motor;  //set the motor properties on the jount
-                            wheel_joint[unit_unit].useMotor = true; //to turn on the motor after it has been adjusted
+                            wheel_joint[index].motor = motor_motor;  //set the motor properties on the jount
+                            wheel_joint[index].useMotor = true; //to turn on the motor after it has been adjusted
                         }
                         else
                         {
-                            wheel_joint[unit_unit].useMotor = false;
+                            wheel_joint[index].useMotor = false;
                         }
                     }
                 }
@@ -307,13 +307,13 @@ public class TransportScript : MonoBehaviour
     /// </summary>
     public void Brake()
     {
-        for (unit_unit = 0; unit_unit < wheel_joint.Length; unit_unit++)
+        for (index = 0; index < wheel_joint.Length; index++)
         {
-            JointMotor2D motor_motor = wheel_joint[unit_unit].motor;
+            JointMotor2D motor_motor = wheel_joint[index].motor;
             motor_motor.maxMotorTorque = motor_power;
             motor_motor.motorSpeed = 0f;
-            wheel_joint[unit_unit].motor = motor_motor;
-            wheel_joint[unit_unit].useMotor = true;
+            wheel_joint[index].motor = motor_motor;
+            wheel_joint[index].useMotor = true;
         }
         if (!is_electric)
         {
@@ -327,9 +327,9 @@ public class TransportScript : MonoBehaviour
     /// </summary>
     public void Loose()
     {
-        for (unit_unit = 0; unit_unit < wheel_joint.Length; unit_unit++)  
+        for (index = 0; index < wheel_joint.Length; index++)  
         {
-            wheel_joint[unit_unit].useMotor = false;
+            wheel_joint[index].useMotor = false;
         }
         if (!is_electric)
         {  

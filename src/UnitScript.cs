@@ -9,7 +9,7 @@ public class UnitScript : MonoBehaviour
 
     public bool is_completed;
     private bool is_cloud_loaded;
-    private int unit_unit;
+    private int index;
 
     void Awake()
     {
@@ -22,16 +22,16 @@ public class UnitScript : MonoBehaviour
         {
             var encoded_string = PlayerPrefs.GetString("BOUQUETLOCAL");
             byte[] Bytes = new byte[encoded_string.Length / 2];
-            for (unit_unit = 0; unit_unit < encoded_string.Length; unit_unit += 2)
-                Bytes[unit_unit / 2] = Convert.ToByte(encoded_string.Substring(unit_unit, 2), 16);
+            for (index = 0; index < encoded_string.Length; index += 2)
+                Bytes[index / 2] = Convert.ToByte(encoded_string.Substring(index, 2), 16);
             encoded_string = System.Text.Encoding.UTF8.GetString(Bytes, 0, Bytes.Length);
             //-------------------------------
             var data = encoded_string.Split('|');
-            for (unit_unit = 0; unit_unit < data.Length; unit_unit++)
+            for (index = 0; index < data.Length; index++)
             {
                 // A save with more values than the array would throw; a number that fails to parse
                 // throws as well.
-                SingletonScript.variable_bouquet[unit_unit] = int.Parse(data[unit_unit]);
+                SingletonScript.variable_bouquet[index] = int.Parse(data[index]);
             }
         }
         else
@@ -43,9 +43,9 @@ public class UnitScript : MonoBehaviour
             SingletonScript.variable_bouquet[6] = 40;
             SingletonScript.variable_bouquet[6] = 40;
             SingletonScript.variable_bouquet[51] = 20;
-            for (unit_unit = 130; unit_unit < 145; unit_unit++)
+            for (index = 130; index < 145; index++)
             {
-                SingletonScript.variable_bouquet[unit_unit] = 240;
+                SingletonScript.variable_bouquet[index] = 240;
             }
         }
         //------------------------------------------------------------------------------
@@ -53,14 +53,14 @@ public class UnitScript : MonoBehaviour
         {
             var encoded_string = PlayerPrefs.GetString("WARDROBELOCAL");
             byte[] Bytes = new byte[encoded_string.Length / 2];
-            for (unit_unit = 0; unit_unit < encoded_string.Length; unit_unit += 2)
-                Bytes[unit_unit / 2] = Convert.ToByte(encoded_string.Substring(unit_unit, 2), 16);
+            for (index = 0; index < encoded_string.Length; index += 2)
+                Bytes[index / 2] = Convert.ToByte(encoded_string.Substring(index, 2), 16);
             encoded_string = System.Text.Encoding.UTF8.GetString(Bytes, 0, Bytes.Length);
             //---------------------------------------------------------------------------------------------
             var data = encoded_string.Split('|');
-            for (unit_unit = 0; unit_unit < data.Length; unit_unit++)
+            for (index = 0; index < data.Length; index++)
             {
-                SingletonScript.variable_wardrobe[unit_unit] = int.Parse(data[unit_unit]);
+                SingletonScript.variable_wardrobe[index] = int.Parse(data[index]);
             }
         }
         else
@@ -102,16 +102,16 @@ public class UnitScript : MonoBehaviour
                     var sreal_strings = System.Text.Encoding.ASCII.GetString(data);
                     var data_data = sreal_strings.Split('|');
                     int[] temp_variable = new int[data_data.Length];
-                    for (unit_unit = 0; unit_unit < data_data.Length; unit_unit++)
+                    for (index = 0; index < data_data.Length; index++)
                     {
-                        temp_variable[unit_unit] = int.Parse(data_data[unit_unit]);
+                        temp_variable[index] = int.Parse(data_data[index]);
                     }
                     // apply cloud save if better
                     if (temp_variable[150] > SingletonScript.variable_wardrobe[150])
                     {
-                        for (unit_unit = 0; unit_unit < temp_variable.Length; unit_unit++)
+                        for (index = 0; index < temp_variable.Length; index++)
                         {
-                            SingletonScript.variable_wardrobe[unit_unit] = temp_variable[unit_unit];
+                            SingletonScript.variable_wardrobe[index] = temp_variable[index];
                         }
                     }
                 }
@@ -131,9 +131,9 @@ public class UnitScript : MonoBehaviour
         //LOCAL BOUQUET SAVE
         //------------------------------
         var bouquet_strings = new string[SingletonScript.variable_bouquet.Length];
-        for (unit_unit = 0; unit_unit < SingletonScript.variable_bouquet.Length; unit_unit++)
+        for (index = 0; index < SingletonScript.variable_bouquet.Length; index++)
         {
-            bouquet_strings[unit_unit] = SingletonScript.variable_bouquet[unit_unit].ToString();
+            bouquet_strings[index] = SingletonScript.variable_bouquet[index].ToString();
         }
         var bouquet_list = new List<string>(bouquet_strings);
         var bouquet_string = string.Join("|", bouquet_list.ToArray());
@@ -147,9 +147,9 @@ public class UnitScript : MonoBehaviour
         //LOCAL WARDROBE SAVE
         //-----------------------------
         var wardrobe_strings = new string[SingletonScript.variable_wardrobe.Length];
-        for (unit_unit = 0; unit_unit < SingletonScript.variable_wardrobe.Length; unit_unit++)
+        for (index = 0; index < SingletonScript.variable_wardrobe.Length; index++)
         {
-            wardrobe_strings[unit_unit] = SingletonScript.variable_wardrobe[unit_unit].ToString();
+            wardrobe_strings[index] = SingletonScript.variable_wardrobe[index].ToString();
         }
         var wardrobe_list = new List<string>(wardrobe_strings);
         var wardrobe_string = string.Join("|", wardrobe_list.ToArray());

@@ -19,32 +19,32 @@ public class UpgradeScript : MonoBehaviour
     public SpriteRenderer[] part_renderer;
     public Sprite[] color_0;
     public Sprite[] color_1;
-    private int unit_unit;
+    private int index;
 
     void Start()
     {
         // Offset 2 lowers the springs by suspension_difference.
         if (SingletonScript.variable_wardrobe[10 * target_num + 2] > 1)
         {
-            for (unit_unit = 0; unit_unit < spiring_transform.Length; unit_unit++)
+            for (index = 0; index < spiring_transform.Length; index++)
             {
-                spiring_transform[unit_unit].position = new Vector3(spiring_transform[unit_unit].position.x, spiring_transform[unit_unit].position.y - suspension_difference);
+                spiring_transform[index].position = new Vector3(spiring_transform[index].position.x, spiring_transform[index].position.y - suspension_difference);
             }
         }
         //------------------
         if (SingletonScript.variable_wardrobe[10 * target_num + 3] > 1)
         {
-            for (unit_unit = 0; unit_unit < wheel_renderer.Length; unit_unit++)
+            for (index = 0; index < wheel_renderer.Length; index++)
             {
-                wheel_renderer[unit_unit].sprite = wheel_1[unit_unit];
+                wheel_renderer[index].sprite = wheel_1[index];
             }
         }
         //-----------------
         if (SingletonScript.variable_wardrobe[10 * target_num + 4] > 1)
         {
-            for (unit_unit = 0; unit_unit < part_renderer.Length; unit_unit++)
+            for (index = 0; index < part_renderer.Length; index++)
             {
-                part_renderer[unit_unit].sprite = color_1[unit_unit];
+                part_renderer[index].sprite = color_1[index];
             }
         }
         //------------------
@@ -77,16 +77,16 @@ public class UpgradeScript : MonoBehaviour
     {
         if (SingletonScript.variable_wardrobe[10 * target_num + 2] > 1)
         {
-            for (unit_unit = 0; unit_unit < spiring_transform.Length; unit_unit++)
+            for (index = 0; index < spiring_transform.Length; index++)
             {
-                spiring_transform[unit_unit].position = new Vector3(spiring_transform[unit_unit].position.x, spiring_transform[unit_unit].position.y - suspension_difference);
+                spiring_transform[index].position = new Vector3(spiring_transform[index].position.x, spiring_transform[index].position.y - suspension_difference);
             }
         }
         else
         {
-            for (unit_unit = 0; unit_unit < spiring_transform.Length; unit_unit++)
+            for (index = 0; index < spiring_transform.Length; index++)
             {
-                spiring_transform[unit_unit].position = new Vector3(spiring_transform[unit_unit].position.x, spiring_transform[unit_unit].position.y + suspension_difference);
+                spiring_transform[index].position = new Vector3(spiring_transform[index].position.x, spiring_transform[index].position.y + suspension_difference);
             }
         }
     }
@@ -95,16 +95,16 @@ public class UpgradeScript : MonoBehaviour
     {
         if (SingletonScript.variable_wardrobe[10 * target_num + 3] > 1)
         {
-            for (unit_unit = 0; unit_unit < wheel_renderer.Length; unit_unit++)
+            for (index = 0; index < wheel_renderer.Length; index++)
             {
-                wheel_renderer[unit_unit].sprite = wheel_1[unit_unit];
+                wheel_renderer[index].sprite = wheel_1[index];
             }
         }
         else
         {
-            for (unit_unit = 0; unit_unit < wheel_renderer.Length; unit_unit++)
+            for (index = 0; index < wheel_renderer.Length; index++)
             {
-                wheel_renderer[unit_unit].sprite = wheel_0[unit_unit];
+                wheel_renderer[index].sprite = wheel_0[index];
             }
         }
     }
@@ -113,16 +113,16 @@ public class UpgradeScript : MonoBehaviour
     {
         if (SingletonScript.variable_wardrobe[10 * target_num + 4] > 1)
         {
-            for (unit_unit = 0; unit_unit < part_renderer.Length; unit_unit++)
+            for (index = 0; index < part_renderer.Length; index++)
             {
-                part_renderer[unit_unit].sprite = color_1[unit_unit];
+                part_renderer[index].sprite = color_1[index];
             }
         }
         else
         {
-            for (unit_unit = 0; unit_unit < part_renderer.Length; unit_unit++)
+            for (index = 0; index < part_renderer.Length; index++)
             {
-                part_renderer[unit_unit].sprite = color_0[unit_unit];
+                part_renderer[index].sprite = color_0[index];
             }
         }
     }
