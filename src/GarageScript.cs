@@ -55,8 +55,8 @@ public class GarageScript : MonoBehaviour
     private Transform target_transform;
     private Vector3 target_position;
 
-    private int target_target;
-    private int dummy_unit;
+    private int target_index;
+    private int pending_num;
     private int index;
     private bool is_switch;
     private bool is_status;
@@ -78,12 +78,12 @@ public class GarageScript : MonoBehaviour
             ++index;
         }
 
-        target_target = SingletonScript.variable_bouquet[120];
+        target_index = SingletonScript.variable_bouquet[120];
 
         target_transform = transport_set.transform;
         // Items are laid out 20 units apart along x, and the set is shifted left to centre the
         // chosen one. For example, index 3 sits at x = -60.
-        target_position = new Vector3(-20 * target_target, 0, 0);
+        target_position = new Vector3(-20 * target_index, 0, 0);
         target_transform.position = target_position;
 
         // This status is cached so that CashChange only rebuilds the view when the CheckF result
@@ -102,7 +102,7 @@ public class GarageScript : MonoBehaviour
         GuideScript.Instance.Guide("guide_garage");
     }
 
-    public void CashChange(int unit_0, int unit_1, int unit_2)
+    public void CashChange(int cash_value, int count_value, int rating_value)
     {
         if(is_status != SingletonScript.CheckF())
         {
@@ -119,7 +119,7 @@ public class GarageScript : MonoBehaviour
         target_transform.position = Vector3.Lerp(target_transform.position, target_position, .1f);
     }
 
-    public void Next(int next_next)
+    public void Next(int step_value)
     {
         UnderlyingScript.Instance.ClosePanel();
 
@@ -127,33 +127,33 @@ public class GarageScript : MonoBehaviour
         {
             // The clamp's upper bound is the length, not the last index. The extra slot past the
             // last vehicle is handled as a scene switch in NextSwitch.
-            target_target = Mathf.Clamp(target_target + next_next, 0, upgrade_script.Length);
-            target_position.x = -20 * target_target;
+            target_index = Mathf.Clamp(target_index + step_value, 0, upgrade_script.Length);
+            target_position.x = -20 * target_index;
 
             // Vehicles from index 6 upward need CheckF; without it they show the full sprite and
             // redirect to the store.
-            if (target_target < 6 || SingletonScript.CheckF())
+            if (target_index < 6 || SingletonScript.CheckF())
             {
                 // Wardrobe slot 155 holds the highest owned vehicle index. Only the next one is
                 // buyable, and anything beyond it is locked.
-                if (target_target <= SingletonScript.variable_wardrobe[155])
+                if (target_index <= SingletonScript.variable_wardrobe[155])
                 {
-                    if (target_target < upgrade_script.Length)
+                    if (target_index < upgrade_script.Length)
                     {
                         specific_panel.SetActive(true);
                         // Levels below 60 are shown as a flat 25%. Otherwise the level is divided
                         // by 2.4 to turn the 240-unit scale into a percentage. For example, 120
                         // shows 50 %.
-                        if (SingletonScript.variable_bouquet[130 + target_target] < 60)
+                        if (SingletonScript.variable_bouquet[130 + target_index] < 60)
                         {
                             fuel_text.text = (25 + " %").ToString();
                         }
                         else
                         {
-                            fuel_text.text = (Mathf.Round(SingletonScript.variable_bouquet[130 + target_target] / 2.4f) + " %").ToString();
+                            fuel_text.text = (Mathf.Round(SingletonScript.variable_bouquet[130 + target_index] / 2.4f) + " %").ToString();
                         }
 
-                        if (upgrade_script[target_target].is_electric)
+                        if (upgrade_script[target_index].is_electric)
                         {
                             fuel_image.sprite = battery_sprite;
                         }
@@ -170,26 +170,26 @@ public class GarageScript : MonoBehaviour
                     button_next.sprite = next_sprite;
                     target_price.gameObject.SetActive(false);
                 }
-                else if (target_target == SingletonScript.variable_wardrobe[155] + 1)
+                else if (target_index == SingletonScript.variable_wardrobe[155] + 1)
                 {
                     specific_panel.SetActive(false);
                     target_price.gameObject.SetActive(true);
                     // The vehicle price is 10000 plus 12000 per index. For example, index 2 costs
                     // 34000.
-                    target_price.text = (10000 + target_target * 12000 + " $").ToString();
+                    target_price.text = (10000 + target_index * 12000 + " $").ToString();
                     button_next.sprite = get_sprite;
                 }
-                else if(target_target > SingletonScript.variable_wardrobe[155] + 1)
+                else if(target_index > SingletonScript.variable_wardrobe[155] + 1)
                 {
                     button_next.sprite = lock_sprite;
-                    target_price.text = (10000 + target_target * 12000 + " $").ToString();
+                    target_price.text = (10000 + target_index * 12000 + " $").ToString();
                 }
             }
             else
             {
                 target_price.gameObject.SetActive(true);
                 specific_panel.SetActive(false);
-                target_price.text = (10000 + target_target * 12000 + " $").ToString();
+                target_price.text = (10000 + target_index * 12000 + " $").ToString();
                 button_next.sprite = full_sprite;
             }
         }
@@ -197,12 +197,12 @@ public class GarageScript : MonoBehaviour
         {
             // In trailer mode the slots run from 0 to 14: five price tiers of three categories
             // each.
-            target_target = Mathf.Clamp(target_target + next_next, 0, 14);
-            target_position.x = -20 * target_target;
+            target_index = Mathf.Clamp(target_index + step_value, 0, 14);
+            target_position.x = -20 * target_index;
 
             // The first three trailers are free. Each later group of three costs 4000 more than
             // the one before.
-            if (target_target < 3)
+            if (target_index < 3)
             {
                 // A trailer can be chosen only if its tier matches the trailer_index of the
                 // current vehicle. Otherwise the button is hidden.
@@ -218,12 +218,12 @@ public class GarageScript : MonoBehaviour
 
                 target_price.gameObject.SetActive(false);
             }
-            else if (target_target < 6)
+            else if (target_index < 6)
             {
                 // Ownership flags sit at a different offset per tier, so each group of three maps
                 // onto its own run of wardrobe slots. For example, slots 3 to 5 map to 170 to 172,
                 // and slots 6 to 8 map to 175 to 177.
-                if (SingletonScript.variable_wardrobe[167 + target_target] > 0)
+                if (SingletonScript.variable_wardrobe[167 + target_index] > 0)
                 {
                     if (upgrade_script[SingletonScript.variable_bouquet[120]].trailer_index == 1)
                     {
@@ -253,9 +253,9 @@ public class GarageScript : MonoBehaviour
                     target_price.text = "4000 $";
                 }
             }
-            else if (target_target < 9)
+            else if (target_index < 9)
             {
-                if (SingletonScript.variable_wardrobe[169 + target_target] > 0)
+                if (SingletonScript.variable_wardrobe[169 + target_index] > 0)
                 {
                     if (upgrade_script[SingletonScript.variable_bouquet[120]].trailer_index == 2)
                     {
@@ -285,9 +285,9 @@ public class GarageScript : MonoBehaviour
                     target_price.text = "8000 $";
                 }
             }
-            else if (target_target < 12)
+            else if (target_index < 12)
             {
-                if (SingletonScript.variable_wardrobe[171 + target_target] > 0)
+                if (SingletonScript.variable_wardrobe[171 + target_index] > 0)
                 {
                     if (upgrade_script[SingletonScript.variable_bouquet[120]].trailer_index == 3)
                     {
@@ -319,7 +319,7 @@ public class GarageScript : MonoBehaviour
             }
             else
             {
-                if(SingletonScript.variable_wardrobe[173 + target_target] > 0)
+                if(SingletonScript.variable_wardrobe[173 + target_index] > 0)
                 {
                     if (upgrade_script[SingletonScript.variable_bouquet[120]].trailer_index == 4)
                     {
@@ -352,17 +352,17 @@ public class GarageScript : MonoBehaviour
 
             // The category is the slot's position within its group of three, written into
             // SingletonScript.trailer_index.
-            if(target_target == 0 || target_target == 3 || target_target == 6 || target_target == 9 || target_target == 12)
+            if(target_index == 0 || target_index == 3 || target_index == 6 || target_index == 9 || target_index == 12)
             {
                 category_image.sprite = category_sprite[0];
                 SingletonScript.trailer_index = 0;
             }
-            else if (target_target == 1 || target_target == 4 || target_target == 7 || target_target == 10 || target_target == 13)
+            else if (target_index == 1 || target_index == 4 || target_index == 7 || target_index == 10 || target_index == 13)
             {
                 category_image.sprite = category_sprite[1];
                 SingletonScript.trailer_index = 1;
             }
-            else if (target_target == 2 || target_target == 5 || target_target == 8 || target_target == 11 || target_target == 14)
+            else if (target_index == 2 || target_index == 5 || target_index == 8 || target_index == 11 || target_index == 14)
             {
                 category_image.sprite = category_sprite[2];
                 SingletonScript.trailer_index = 2;
@@ -374,25 +374,25 @@ public class GarageScript : MonoBehaviour
     {
         if(is_switch == false)
         {
-            if (target_target < 6 || SingletonScript.CheckF())
+            if (target_index < 6 || SingletonScript.CheckF())
             {
-                if (target_target <= SingletonScript.variable_wardrobe[155])
+                if (target_index <= SingletonScript.variable_wardrobe[155])
                 {
-                    if (target_target < upgrade_script.Length)
+                    if (target_index < upgrade_script.Length)
                     {
                         is_switch = true;
                         button_back.sprite = back_sprite;
 
                         // The vehicle choice is saved before switching to trailers, because Next
                         // reads the current vehicle from slot 120 to check trailer compatibility.
-                        SingletonScript.variable_bouquet[120] = target_target;
+                        SingletonScript.variable_bouquet[120] = target_index;
 
                         trailer_set.SetActive(true);
                         target_transform = trailer_set.transform;
                         // Trailer mode starts at the saved trailer, so the view reopens where the
                         // player left it.
-                        target_target = SingletonScript.variable_bouquet[121];
-                        target_position.x = -20 * target_target;
+                        target_index = SingletonScript.variable_bouquet[121];
+                        target_position.x = -20 * target_index;
                         target_transform.position = target_position;
 
                         category_image.gameObject.SetActive(true);
@@ -407,24 +407,24 @@ public class GarageScript : MonoBehaviour
                         // The slot past the last vehicle leads to the prize scene. Panels and the
                         // shared canvas are closed, and the camera size is reset before loading.
                         UnderlyingScript.Instance.loading_panel.SetActive(true);
-                        SingletonScript.variable_bouquet[120] = target_target;
+                        SingletonScript.variable_bouquet[120] = target_index;
                         UnderlyingScript.Instance.ClosePanel();
                         UnderlyingScript.Instance.common_canvas.SetActive(false);
                         Camera.main.orthographicSize = 5f;
                         SceneManager.LoadScene("ScenePrize");
                     }
                 }
-                else if (target_target == SingletonScript.variable_wardrobe[155] + 1)
+                else if (target_index == SingletonScript.variable_wardrobe[155] + 1)
                 {
                     target_confirm_panel.SetActive(true);
-                    target_confirm_price.text = "-" + (10000 + target_target * 12000 + " $").ToString();
+                    target_confirm_price.text = "-" + (10000 + target_index * 12000 + " $").ToString();
                 }
-                else if (target_target > SingletonScript.variable_wardrobe[155] + 1)
+                else if (target_index > SingletonScript.variable_wardrobe[155] + 1)
                 {
                     // Pressing on a locked vehicle jumps the view back to the next buyable one.
-                    target_target = SingletonScript.variable_wardrobe[155] + 1;
-                    target_position.x = -20 * target_target;
-                    target_price.text = (10000 + target_target * 12000 + " $").ToString();
+                    target_index = SingletonScript.variable_wardrobe[155] + 1;
+                    target_position.x = -20 * target_index;
+                    target_price.text = (10000 + target_index * 12000 + " $").ToString();
                     specific_panel.SetActive(false);
                     button_next.sprite = get_sprite;
                 }
@@ -436,16 +436,16 @@ public class GarageScript : MonoBehaviour
         }
         else
         {
-            if (target_target < 3)
+            if (target_index < 3)
             {
-                SingletonScript.variable_bouquet[121] = target_target;
+                SingletonScript.variable_bouquet[121] = target_index;
                 UnderlyingScript.Instance.Preparation();
             }
-            else if (target_target < 6)
+            else if (target_index < 6)
             {
-                if (SingletonScript.variable_wardrobe[167 + target_target] > 0)
+                if (SingletonScript.variable_wardrobe[167 + target_index] > 0)
                 {
-                    SingletonScript.variable_bouquet[121] = target_target;
+                    SingletonScript.variable_bouquet[121] = target_index;
                     UnderlyingScript.Instance.Preparation();
                 }
                 else
@@ -454,11 +454,11 @@ public class GarageScript : MonoBehaviour
                     target_confirm_price.text = "-4000 $";
                 }
             }
-            else if (target_target < 9)
+            else if (target_index < 9)
             {
-                if (SingletonScript.variable_wardrobe[169 + target_target] > 0)
+                if (SingletonScript.variable_wardrobe[169 + target_index] > 0)
                 {
-                    SingletonScript.variable_bouquet[121] = target_target;
+                    SingletonScript.variable_bouquet[121] = target_index;
                     UnderlyingScript.Instance.Preparation();
                 }
                 else
@@ -467,11 +467,11 @@ public class GarageScript : MonoBehaviour
                     target_confirm_price.text = "-8000 $";
                 }
             }
-            else if (target_target < 12)
+            else if (target_index < 12)
             {
-                if (SingletonScript.variable_wardrobe[171 + target_target] > 0)
+                if (SingletonScript.variable_wardrobe[171 + target_index] > 0)
                 {
-                    SingletonScript.variable_bouquet[121] = target_target;
+                    SingletonScript.variable_bouquet[121] = target_index;
                     UnderlyingScript.Instance.Preparation();
                 }
                 else
@@ -482,9 +482,9 @@ public class GarageScript : MonoBehaviour
             }
             else
             {
-                if (SingletonScript.variable_wardrobe[173 + target_target] > 0)
+                if (SingletonScript.variable_wardrobe[173 + target_index] > 0)
                 {
-                    SingletonScript.variable_bouquet[121] = target_target;
+                    SingletonScript.variable_bouquet[121] = target_index;
                     UnderlyingScript.Instance.Preparation();
                 }
                 else
@@ -511,12 +511,12 @@ public class GarageScript : MonoBehaviour
             button_next.gameObject.SetActive(true);
 
             // Leaving trailer mode saves whichever trailer is in view, even one that is not owned.
-            SingletonScript.variable_bouquet[121] = target_target;
+            SingletonScript.variable_bouquet[121] = target_index;
 
             transport_set.SetActive(true);
             target_transform = transport_set.transform;
-            target_target = SingletonScript.variable_bouquet[120];
-            target_position.x = -20 * target_target;
+            target_index = SingletonScript.variable_bouquet[120];
+            target_position.x = -20 * target_index;
             target_transform.position = target_position;
 
             trailer_set.SetActive(false);
@@ -530,11 +530,11 @@ public class GarageScript : MonoBehaviour
     {
         if(is_switch == false)
         {
-            if (SingletonScript.CheckCash(10000 + target_target * 12000))
+            if (SingletonScript.CheckCash(10000 + target_index * 12000))
             {
                 target_confirm_panel.SetActive(false);
                 // Buying a vehicle raises the highest owned index to this one.
-                SingletonScript.variable_wardrobe[155] = target_target;
+                SingletonScript.variable_wardrobe[155] = target_index;
                 Next(0);
             }
             else
@@ -545,11 +545,11 @@ public class GarageScript : MonoBehaviour
         }
         else
         {
-            if (target_target < 6)
+            if (target_index < 6)
             {
                 if (SingletonScript.CheckCash(4000))
                 {
-                    SingletonScript.variable_wardrobe[167 + target_target] = 1;
+                    SingletonScript.variable_wardrobe[167 + target_index] = 1;
                     Next(0);
                 }
                 else
@@ -558,11 +558,11 @@ public class GarageScript : MonoBehaviour
                     UnderlyingScript.Instance.warning_cash.SetActive(true);
                 }
             }
-            else if (target_target < 9)
+            else if (target_index < 9)
             {
                 if (SingletonScript.CheckCash(8000))
                 {
-                    SingletonScript.variable_wardrobe[169 + target_target] = 1;
+                    SingletonScript.variable_wardrobe[169 + target_index] = 1;
                     Next(0);
                 }
                 else
@@ -571,11 +571,11 @@ public class GarageScript : MonoBehaviour
                     UnderlyingScript.Instance.warning_cash.SetActive(true);
                 }
             }
-            else if (target_target < 12)
+            else if (target_index < 12)
             {
                 if (SingletonScript.CheckCash(12000))
                 {
-                    SingletonScript.variable_wardrobe[171 + target_target] = 1;
+                    SingletonScript.variable_wardrobe[171 + target_index] = 1;
                     Next(0);
                 }
                 else
@@ -588,7 +588,7 @@ public class GarageScript : MonoBehaviour
             {
                 if (SingletonScript.CheckCash(16000))
                 {
-                    SingletonScript.variable_wardrobe[173 + target_target] = 1;
+                    SingletonScript.variable_wardrobe[173 + target_index] = 1;
                     Next(0);
                 }
                 else
@@ -611,9 +611,9 @@ public class GarageScript : MonoBehaviour
         {
             // Part states are kept per vehicle in blocks of 10: 0 means not bought, 1 means owned
             // but off, and 2 means owned and on.
-            if(SingletonScript.variable_wardrobe[10 * target_target + index] > 0)
+            if(SingletonScript.variable_wardrobe[10 * target_index + index] > 0)
             {
-                if(SingletonScript.variable_wardrobe[10 * target_target + index] > 1)
+                if(SingletonScript.variable_wardrobe[10 * target_index + index] > 1)
                 {
                     upgrade_price[index].gameObject.SetActive(false);
                     upgrade_select[index].gameObject.SetActive(true);
@@ -631,7 +631,7 @@ public class GarageScript : MonoBehaviour
                 upgrade_price[index].gameObject.SetActive(true);
                 // A part's price is 800, plus 100 per part index, plus 300 per vehicle index. For
                 // example, part 3 on vehicle 2 costs 1700.
-                upgrade_price[index].text = (800 + (index * 100) + (target_target * 300)).ToString() + " $";
+                upgrade_price[index].text = (800 + (index * 100) + (target_index * 300)).ToString() + " $";
                 upgrade_select[index].gameObject.SetActive(false);
             }
 
@@ -641,50 +641,50 @@ public class GarageScript : MonoBehaviour
 
     public void ChangeUpgrade(int part_num)
     {
-        if(SingletonScript.variable_wardrobe[10 * target_target + part_num] > 0)
+        if(SingletonScript.variable_wardrobe[10 * target_index + part_num] > 0)
         {
-            if (SingletonScript.variable_wardrobe[10 * target_target + part_num] > 1)
+            if (SingletonScript.variable_wardrobe[10 * target_index + part_num] > 1)
             {
-                SingletonScript.variable_wardrobe[10 * target_target + part_num] = 1;
+                SingletonScript.variable_wardrobe[10 * target_index + part_num] = 1;
                 // Only parts 2, 3, 4 and 7 have a visual effect to refresh; the other parts only
                 // change their stored state.
                 if(part_num == 2)
                 {
-                    upgrade_script[target_target].ConsiderationSpring();
+                    upgrade_script[target_index].ConsiderationSpring();
                 }
                 else if(part_num == 3)
                 {
-                    upgrade_script[target_target].ConsiderationWheel();
+                    upgrade_script[target_index].ConsiderationWheel();
                 }
                 else if (part_num == 4)
                 {
-                    upgrade_script[target_target].ConsiderationColor();
+                    upgrade_script[target_index].ConsiderationColor();
                 }
                 else if (part_num == 7)
                 {
-                    upgrade_script[target_target].ConsiderationUpgrade();
+                    upgrade_script[target_index].ConsiderationUpgrade();
                 }
 
                 upgrade_select[part_num].sprite = unselect_sprite;
             }
             else
             {
-                SingletonScript.variable_wardrobe[10 * target_target + part_num] = 2;
+                SingletonScript.variable_wardrobe[10 * target_index + part_num] = 2;
                 if (part_num == 2)
                 {
-                    upgrade_script[target_target].ConsiderationSpring();
+                    upgrade_script[target_index].ConsiderationSpring();
                 }
                 else if (part_num == 3)
                 {
-                    upgrade_script[target_target].ConsiderationWheel();
+                    upgrade_script[target_index].ConsiderationWheel();
                 }
                 else if (part_num == 4)
                 {
-                    upgrade_script[target_target].ConsiderationColor();
+                    upgrade_script[target_index].ConsiderationColor();
                 }
                 else if (part_num == 7)
                 {
-                    upgrade_script[target_target].ConsiderationUpgrade();
+                    upgrade_script[target_index].ConsiderationUpgrade();
                 }
 
                 upgrade_select[part_num].sprite = select_sprite;
@@ -693,39 +693,39 @@ public class GarageScript : MonoBehaviour
         else
         {
             upgrade_confirm_panel.SetActive(true);
-            upgrade_confirm_price.text = "-" + (800 + (part_num * 100) + (target_target * 300)) + (" $").ToString();
+            upgrade_confirm_price.text = "-" + (800 + (part_num * 100) + (target_index * 300)) + (" $").ToString();
             // The pending part is kept here so the confirm dialog knows what to charge for. Driver
             // purchases reuse the same field.
-            dummy_unit = part_num;
+            pending_num = part_num;
         }
     }
     
     public void ConfirmBuyUpgrade()
     {
-        if (SingletonScript.CheckCash(800 + (dummy_unit * 100) + (target_target * 300)))
+        if (SingletonScript.CheckCash(800 + (pending_num * 100) + (target_index * 300)))
         {
             // A newly bought part is switched on straight away.
-            SingletonScript.variable_wardrobe[10 * target_target + dummy_unit] = 2;
+            SingletonScript.variable_wardrobe[10 * target_index + pending_num] = 2;
 
-            upgrade_price[dummy_unit].gameObject.SetActive(false);
-            upgrade_select[dummy_unit].gameObject.SetActive(true);
-            upgrade_select[dummy_unit].sprite = select_sprite;
+            upgrade_price[pending_num].gameObject.SetActive(false);
+            upgrade_select[pending_num].gameObject.SetActive(true);
+            upgrade_select[pending_num].sprite = select_sprite;
 
-            if(dummy_unit == 2)
+            if(pending_num == 2)
             {
-                upgrade_script[target_target].ConsiderationSpring();
+                upgrade_script[target_index].ConsiderationSpring();
             }
-            else if(dummy_unit == 3)
+            else if(pending_num == 3)
             {
-                upgrade_script[target_target].ConsiderationWheel();
+                upgrade_script[target_index].ConsiderationWheel();
             }
-            else if(dummy_unit == 4)
+            else if(pending_num == 4)
             {
-                upgrade_script[target_target].ConsiderationColor();
+                upgrade_script[target_index].ConsiderationColor();
             }
-            else if(dummy_unit == 7)
+            else if(pending_num == 7)
             {
-                upgrade_script[target_target].ConsiderationUpgrade();
+                upgrade_script[target_index].ConsiderationUpgrade();
             }
         }
         else
@@ -804,7 +804,7 @@ public class GarageScript : MonoBehaviour
                 else
                 {
                     driver_confirm_panel.SetActive(true);
-                    dummy_unit = driver_num;
+                    pending_num = driver_num;
                 }
             }
             else
@@ -835,14 +835,14 @@ public class GarageScript : MonoBehaviour
         // all driver renderers.
         if (SingletonScript.CheckCash(10000))
         {
-            SingletonScript.variable_wardrobe[189 + dummy_unit] = 1;
+            SingletonScript.variable_wardrobe[189 + pending_num] = 1;
 
             driver_select[SingletonScript.variable_bouquet[122]].sprite = unselect_sprite;
-            driver_select[dummy_unit].gameObject.SetActive(true);
-            driver_select[dummy_unit].sprite = select_sprite;
-            driver_price[dummy_unit - 1].gameObject.SetActive(false);
+            driver_select[pending_num].gameObject.SetActive(true);
+            driver_select[pending_num].sprite = select_sprite;
+            driver_price[pending_num - 1].gameObject.SetActive(false);
 
-            SingletonScript.variable_bouquet[122] = dummy_unit;
+            SingletonScript.variable_bouquet[122] = pending_num;
 
             index = 0;
             while (index < driver_renderer.Length)
