@@ -52,9 +52,9 @@ public class CargoTransportScript : MonoBehaviour
 		for (index = 0; index < spring_transform.Length; index++) spring_transform[index].localPosition = inital_position[index];
 	}
 
-	public void SwitchTarget(bool is_bool)
+	public void SwitchTarget(bool is_target_transform)
 	{
-		is_target = is_bool;
+		is_target = is_target_transform;
 		if (is_target)
 		{
 			pitch_value = 0.6f;

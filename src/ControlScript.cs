@@ -28,8 +28,8 @@ public class ControlScript : MonoBehaviour
 
 	private AudioSource transmission_sound;
 
-	private bool gas_gas;
-	private bool brake_brake;
+	private bool is_gas;
+	private bool is_brake;
 	private bool is_attention;
 
 	private float tow_time_value;
@@ -43,7 +43,7 @@ public class ControlScript : MonoBehaviour
 	private void OnEnable()
 	{
 		if (!UnderlyingScript.Instance.tow_script.tow_call) tow_timer_panel.SetActive(false);
-		gas_gas = false; brake_brake = false;
+		is_gas = false; is_brake = false;
 		Total();
 	}
 
@@ -65,13 +65,13 @@ public class ControlScript : MonoBehaviour
 		if (TransportScript.Instance.is_electric) icon_image.sprite = battery_sprite; else
 		icon_image.sprite = fuel_sprite;
 
-		gas_gas = false; brake_brake = false;
+		is_gas = false; is_brake = false;
 		transmission_slider.value = 0;
 	}
 
 	public void SwitchTarget()
 	{
-		gas_gas = false; brake_brake = false;
+		is_gas = false; is_brake = false;
 		transmission_slider.value = 0;
 	}
 
@@ -138,24 +138,24 @@ public class ControlScript : MonoBehaviour
 	}
 
 	// Click engine button
-	public void Gas(bool flag_flag)
+	public void Gas(bool is_pressed)
 	{
-		gas_gas = flag_flag;
+		is_gas = is_pressed;
 		Total();
 	}
 
 	// Click brake button
-	public void Brake(bool flag_flag)
+	public void Brake(bool is_pressed)
 	{
-		brake_brake = flag_flag;
+		is_brake = is_pressed;
 		Total();
 
-		if (SingletonScript.variable_bouquet[120] > 3 && !brake_brake) brake_sound.Play();
+		if (SingletonScript.variable_bouquet[120] > 3 && !is_brake) brake_sound.Play();
 	}
 
 	public void Total()
 	{
-		if (gas_gas && !brake_brake)
+		if (is_gas && !is_brake)
 		{
 			TransportScript.Instance.Move(transmission_value);
 
@@ -168,7 +168,7 @@ public class ControlScript : MonoBehaviour
 
 			}
 		} else
-		if (!gas_gas && brake_brake)
+		if (!is_gas && is_brake)
 		{
 			TransportScript.Instance.Brake();
 
@@ -178,7 +178,7 @@ public class ControlScript : MonoBehaviour
 			}
 		} else
 		// Simultaneous pressing
-		if (gas_gas && brake_brake)
+		if (is_gas && is_brake)
 		{
 			TransportScript.Instance.Brake();
 
@@ -187,7 +187,7 @@ public class ControlScript : MonoBehaviour
 				UnderlyingScript.Instance.tow_script.Move(0, 0.6f);
 			}
 		} else
-		if (!gas_gas && !brake_brake)
+		if (!is_gas && !is_brake)
 		{
 			// With no pedal held, neutral brakes, while a gear lets the vehicle coast.
 			if (transmission_value == 0)

@@ -18,10 +18,10 @@ public class FuelPanelScript : MonoBehaviour
     private int station_index;
     private int add_fuel;
 
-    public void IsPreparation(int index_index)
+    public void IsPreparation(int station_num)
     {
         gameObject.SetActive(true);
-        station_index = index_index;
+        station_index = station_num;
 
         Preparation();
     }

@@ -35,9 +35,9 @@ public class TowScript : MonoBehaviour
     {
         for (index = 0; index < wheel_joint.Length; index++)
         {
-            JointMotor2D motor_motor = wheel_joint[index].motor;
-            motor_motor.motorSpeed = speed_value;
-            wheel_joint[index].motor = motor_motor;
+            JointMotor2D motor_2d = wheel_joint[index].motor;
+            motor_2d.motorSpeed = speed_value;
+            wheel_joint[index].motor = motor_2d;
             wheel_joint[index].useMotor = true;
         }
         engine_sound.pitch = pitch_value;

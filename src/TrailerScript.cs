@@ -41,9 +41,9 @@ public class TrailerScript : MonoBehaviour
     // Positive raises or opens the loading part, negative lowers or closes it, 0 stops it.
     public void LoadUnload(int load_value)
     {
-        JointMotor2D motor_motor = load_joint.motor;
-        motor_motor.motorSpeed = load_value * load_speed;
-        load_joint.motor = motor_motor;
+        JointMotor2D motor_2d = load_joint.motor;
+        motor_2d.motorSpeed = load_value * load_speed;
+        load_joint.motor = motor_2d;
         load_joint.useMotor = load_value != 0;
     }
 

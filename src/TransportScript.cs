@@ -26,7 +26,7 @@ public class TransportScript : MonoBehaviour
     private bool is_target;
     private bool full_drive;
     int index;
-    private int cycle_cycle;
+    private int cycle_count;
     private int consumption_cycle;
     private float pitch_value;
     private float pitch_ratio = 4f;
@@ -86,23 +86,23 @@ public class TransportScript : MonoBehaviour
         // be loaded when Start runs.
         wheel_script = FindObjectsOfType<WheelScript>();
         wheel_joint = new HingeJoint2D[wheel_script.Length];
-        int motor_unit = 0;
+        int motor_count = 0;
         for (index = 0; index < wheel_script.Length; index++)
         {
             wheel_joint[index] = wheel_script[index].gameObject.GetComponent<HingeJoint2D>();
             // Counts driven wheels: all wheels with full drive, otherwise only the rear ones.
             if (full_drive)
             {
-                motor_unit++;
+                motor_count++;
             }
             else if (!wheel_joint[index].GetComponent<WheelScript>().front_front)
             {
-                motor_unit++;
+                motor_count++;
             }
         }
         // Total torque is shared out; 1000 across two driven wheels gives 500 each. With no driven
         // wheels this divides by zero and the float becomes infinity.
-        motor_power = motor_power / motor_unit;
+        motor_power = motor_power / motor_count;
         // Holds the wheels still from the start with zero motor speed.
         Brake();
     }
@@ -162,10 +162,10 @@ public class TransportScript : MonoBehaviour
                 pitch_value = Mathf.Lerp(pitch_value, Mathf.Clamp(speed_value / pitch_ratio, 4f/pitch_ratio, 3f), 0.1f);
                 engine_sound.pitch = pitch_value;
                 //-----------------------------------------
-                cycle_cycle++;
+                cycle_count++;
                 // One fuel unit is used for every consumption_cycle physics steps while moving. At
                 // a 0.02 s step, 140 cycles is about 2.8 s per unit.
-                if (cycle_cycle > consumption_cycle)
+                if (cycle_count > consumption_cycle)
                 {
                     if (SingletonScript.variable_bouquet[130 + SingletonScript.variable_bouquet[120]] > 0)
                     {
@@ -180,7 +180,7 @@ public class TransportScript : MonoBehaviour
                         // truck rolls.
                         Loose();
                     }
-                    cycle_cycle = 0;
+                    cycle_count = 0;
                 }
             }
             else
@@ -211,20 +211,20 @@ public class TransportScript : MonoBehaviour
                     {
                         if (!wheel_script[index].front_front)
                         {
-                            JointMotor2D motor_motor = wheel_joint[index].motor;
-                            motor_motor.maxMotorTorque = motor_power;
-                            motor_motor.motorSpeed = -motor_speed;
-                            wheel_joint[index].motor = motor_motor;
+                            JointMotor2D motor_2d = wheel_joint[index].motor;
+                            motor_2d.maxMotorTorque = motor_power;
+                            motor_2d.motorSpeed = -motor_speed;
+                            wheel_joint[index].motor = motor_2d;
                             wheel_joint[index].useMotor = true;
                         }
                         else if (full_drive && wheel_script[index].front_front)
                         {
-                            JointMotor2D motor_motor = wheel_joint[index].motor;
-                            motor_motor.maxMotorTorque = motor_power;
+                            JointMotor2D motor_2d = wheel_joint[index].motor;
+                            motor_2d.maxMotorTorque = motor_power;
                             // Front wheels spin scaled by wheel_ratio, so wheels of different size
                             // can keep pace.
-                            motor_motor.motorSpeed = -motor_speed * wheel_ratio;
-                            wheel_joint[index].motor = motor_motor;
+                            motor_2d.motorSpeed = -motor_speed * wheel_ratio;
+                            wheel_joint[index].motor = motor_2d;
                             wheel_joint[index].useMotor = true;
                         }
                         else
@@ -242,18 +242,18 @@ public class TransportScript : MonoBehaviour
                     {
                         if (!wheel_script[index].front_front)
                         {
-                            JointMotor2D motor_motor = wheel_joint[index].motor;
-                            motor_motor.maxMotorTorque = motor_power;
-                            motor_motor.motorSpeed = motor_speed;
-                            wheel_joint[index].motor = motor_motor;
+                            JointMotor2D motor_2d = wheel_joint[index].motor;
+                            motor_2d.maxMotorTorque = motor_power;
+                            motor_2d.motorSpeed = motor_speed;
+                            wheel_joint[index].motor = motor_2d;
                             wheel_joint[index].useMotor = true;
                         }
                         else if (full_drive && wheel_script[index].front_front)
                         {
-                            JointMotor2D motor_motor = wheel_joint[index].motor;
-                            motor_motor.maxMotorTorque = motor_power;
-                            motor_motor.motorSpeed = motor_speed * wheel_ratio;
-                            wheel_joint[index].motor = motor_motor;
+                            JointMotor2D motor_2d = wheel_joint[index].motor;
+                            motor_2d.maxMotorTorque = motor_power;
+                            motor_2d.motorSpeed = motor_speed * wheel_ratio;
+                            wheel_joint[index].motor = motor_2d;
                             wheel_joint[index].useMotor = true;
                         }
                         else
@@ -272,18 +272,18 @@ public class TransportScript : MonoBehaviour
                     {
                         if (!wheel_script[index].front_front)
                         {
-                            JointMotor2D motor_motor = wheel_joint[index].motor;  //get the motor properties
-                            motor_motor.maxMotorTorque = motor_power * 0.6f;  //set the required torque
-                            motor_motor.motorSpeed = motor_speed * 1.5f; //set the required speed
-                            wheel_joint[index].motor = motor_motor;  //set the motor properties on the jount
+                            JointMotor2D motor_2d = wheel_joint[index].motor;  //get the motor properties
+                            motor_2d.maxMotorTorque = motor_power * 0.6f;  //set the required torque
+                            motor_2d.motorSpeed = motor_speed * 1.5f; //set the required speed
+                            wheel_joint[index].motor = motor_2d;  //set the motor properties on the jount
                             wheel_joint[index].useMotor = true; //to turn on the motor after it has been adjusted
                         }
                         else if (full_drive && wheel_script[index].front_front)
                         {
-                            JointMotor2D motor_motor = wheel_joint[index].motor;  //get the motor properties
-                            motor_motor.maxMotorTorque = motor_power * 0.6f;  //set the required torque
-                            motor_motor.motorSpeed = motor_speed * 1.5f * wheel_ratio; //set the required speed
-                            wheel_joint[index].motor = motor_motor;  //set the motor properties on the jount
+                            JointMotor2D motor_2d = wheel_joint[index].motor;  //get the motor properties
+                            motor_2d.maxMotorTorque = motor_power * 0.6f;  //set the required torque
+                            motor_2d.motorSpeed = motor_speed * 1.5f * wheel_ratio; //set the required speed
+                            wheel_joint[index].motor = motor_2d;  //set the motor properties on the jount
                             wheel_joint[index].useMotor = true; //to turn on the motor after it has been adjusted
                         }
                         else
@@ -309,10 +309,10 @@ public class TransportScript : MonoBehaviour
     {
         for (index = 0; index < wheel_joint.Length; index++)
         {
-            JointMotor2D motor_motor = wheel_joint[index].motor;
-            motor_motor.maxMotorTorque = motor_power;
-            motor_motor.motorSpeed = 0f;
-            wheel_joint[index].motor = motor_motor;
+            JointMotor2D motor_2d = wheel_joint[index].motor;
+            motor_2d.maxMotorTorque = motor_power;
+            motor_2d.motorSpeed = 0f;
+            wheel_joint[index].motor = motor_2d;
             wheel_joint[index].useMotor = true;
         }
         if (!is_electric)

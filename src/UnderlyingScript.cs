@@ -37,7 +37,7 @@ public class UnderlyingScript : MonoBehaviour
     public TowScript tow_script;
     public CraneScript crane_script;
     public LoaderScript loader_script;
-    float timer_timer;
+    float save_timer;
 
     void Awake()
     {
@@ -120,10 +120,10 @@ public class UnderlyingScript : MonoBehaviour
         camera_script.Preparation();
         Camera.main.orthographicSize = TransportScript.Instance.camera_size;
         // Saves at most once every 600 s of play, counted in Update, when scenes change.
-        if (timer_timer > 600f)
+        if (save_timer > 600f)
         {
             UnitScript.Instance.Save();
-            timer_timer = 0f;
+            save_timer = 0f;
         }
         SceneManager.LoadScene(scene_string);
     }
@@ -156,7 +156,7 @@ public class UnderlyingScript : MonoBehaviour
 
     void Update()
     {
-        timer_timer += Time.deltaTime;
+        save_timer += Time.deltaTime;
     }
 
     public void ClickGarage()

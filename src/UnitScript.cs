@@ -21,10 +21,10 @@ public class UnitScript : MonoBehaviour
         if (PlayerPrefs.HasKey("BOUQUETLOCAL"))
         {
             var encoded_string = PlayerPrefs.GetString("BOUQUETLOCAL");
-            byte[] Bytes = new byte[encoded_string.Length / 2];
+            byte[] decoded_bytes = new byte[encoded_string.Length / 2];
             for (index = 0; index < encoded_string.Length; index += 2)
-                Bytes[index / 2] = Convert.ToByte(encoded_string.Substring(index, 2), 16);
-            encoded_string = System.Text.Encoding.UTF8.GetString(Bytes, 0, Bytes.Length);
+                decoded_bytes[index / 2] = Convert.ToByte(encoded_string.Substring(index, 2), 16);
+            encoded_string = System.Text.Encoding.UTF8.GetString(decoded_bytes, 0, decoded_bytes.Length);
             //-------------------------------
             var data = encoded_string.Split('|');
             for (index = 0; index < data.Length; index++)
@@ -52,10 +52,10 @@ public class UnitScript : MonoBehaviour
         if (PlayerPrefs.HasKey("WARDROBELOCAL"))
         {
             var encoded_string = PlayerPrefs.GetString("WARDROBELOCAL");
-            byte[] Bytes = new byte[encoded_string.Length / 2];
+            byte[] decoded_bytes = new byte[encoded_string.Length / 2];
             for (index = 0; index < encoded_string.Length; index += 2)
-                Bytes[index / 2] = Convert.ToByte(encoded_string.Substring(index, 2), 16);
-            encoded_string = System.Text.Encoding.UTF8.GetString(Bytes, 0, Bytes.Length);
+                decoded_bytes[index / 2] = Convert.ToByte(encoded_string.Substring(index, 2), 16);
+            encoded_string = System.Text.Encoding.UTF8.GetString(decoded_bytes, 0, decoded_bytes.Length);
             //---------------------------------------------------------------------------------------------
             var data = encoded_string.Split('|');
             for (index = 0; index < data.Length; index++)
@@ -99,19 +99,19 @@ public class UnitScript : MonoBehaviour
             {
                 if (data.Length > 0)
                 {
-                    var sreal_strings = System.Text.Encoding.ASCII.GetString(data);
-                    var data_data = sreal_strings.Split('|');
-                    int[] temp_variable = new int[data_data.Length];
-                    for (index = 0; index < data_data.Length; index++)
+                    var cloud_string = System.Text.Encoding.ASCII.GetString(data);
+                    var cloud_data = cloud_string.Split('|');
+                    int[] cloud_wardrobe = new int[cloud_data.Length];
+                    for (index = 0; index < cloud_data.Length; index++)
                     {
-                        temp_variable[index] = int.Parse(data_data[index]);
+                        cloud_wardrobe[index] = int.Parse(cloud_data[index]);
                     }
                     // apply cloud save if better
-                    if (temp_variable[150] > SingletonScript.variable_wardrobe[150])
+                    if (cloud_wardrobe[150] > SingletonScript.variable_wardrobe[150])
                     {
-                        for (index = 0; index < temp_variable.Length; index++)
+                        for (index = 0; index < cloud_wardrobe.Length; index++)
                         {
-                            SingletonScript.variable_wardrobe[index] = temp_variable[index];
+                            SingletonScript.variable_wardrobe[index] = cloud_wardrobe[index];
                         }
                     }
                 }

@@ -8,11 +8,11 @@ public class WarningScript : MonoBehaviour
     private void OnEnable()
     {
         // The name string has to match the method name exactly, or Invoke will not find it.
-        Invoke("Comletion", 1.5f);
+        Invoke("Completion", 1.5f);
     }
 
     //==============CLOSE PANEL AFTER TIMER
-    void Comletion()
+    void Completion()
     {
         gameObject.SetActive(false);
     }
