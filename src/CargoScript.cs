@@ -80,7 +80,7 @@ public class CargoScript : MonoBehaviour
 				}
 			}
 
-			transform.transform.parent = UnderlyingScript.Instance.scene_transform;
+			transform.parent = UnderlyingScript.Instance.scene_transform;
 			is_platform = false;			
 		}
 	}

@@ -228,7 +228,7 @@ public class ControlScript : MonoBehaviour
 			tow_call_panel.SetActive(true);
 			// The price must match the one charged in TowCall: 100 plus 40 per vehicle index, for
 			// example 180 for index 2.
-			tow_price.text = (100 + SingletonScript.variable_bouquet[120] * 40 + " $").ToString();
+			tow_price.text = 100 + SingletonScript.variable_bouquet[120] * 40 + " $";
 		}
 	}
 

@@ -45,20 +45,20 @@ public class FuelPanelScript : MonoBehaviour
             add_image.GetComponent<Image>().fillAmount = add_fuel / 360f;
             if(TransportScript.Instance.is_electric)
             {
-                price_text.text = ("-" + add_fuel + " $").ToString();
+                price_text.text = "-" + add_fuel + " $";
             }
             else
             {
                 // Fuel costs more per unit on later vehicles: the amount times (vehicle index +
                 // 1). For example, 140 units on vehicle 2 costs 420.
-                price_text.text = ("-" + add_fuel * (SingletonScript.variable_bouquet[120] + 1) + " $").ToString();
+                price_text.text = "-" + add_fuel * (SingletonScript.variable_bouquet[120] + 1) + " $";
             }
         }
         else
         {
             button_add.SetActive(false);
-            arrow_image.localRotation = Quaternion.Euler(0, 0, 0);
-            add_image.localRotation = Quaternion.Euler(0, 0, 0);
+            arrow_image.localRotation = Quaternion.identity;
+            add_image.localRotation = Quaternion.identity;
             add_image.GetComponent<Image>().fillAmount = 1;
             price_text.text = "0 $";
         }
@@ -76,11 +76,11 @@ public class FuelPanelScript : MonoBehaviour
             add_image.GetComponent<Image>().fillAmount = add_fuel / 360f;
             if (TransportScript.Instance.is_electric)
             {
-                price_text.text = ("-" + add_fuel + " $").ToString();
+                price_text.text = "-" + add_fuel + " $";
             }
             else
             {
-                price_text.text = ("-" + add_fuel * (SingletonScript.variable_bouquet[120] + 1) + " $").ToString();
+                price_text.text = "-" + add_fuel * (SingletonScript.variable_bouquet[120] + 1) + " $";
             }
         }
     }
@@ -106,7 +106,7 @@ public class FuelPanelScript : MonoBehaviour
                         // the tank has just been filled.
                         add_fuel = 240 - SingletonScript.variable_bouquet[130 + SingletonScript.variable_bouquet[120]];
                         add_image.GetComponent<Image>().fillAmount = add_fuel / 360f;
-                        price_text.text = ("-" + add_fuel + " $").ToString();
+                        price_text.text = "-" + add_fuel + " $";
                     }
                     else
                     {
@@ -129,7 +129,7 @@ public class FuelPanelScript : MonoBehaviour
                         add_image.localRotation = Quaternion.Euler(0, 0, 120 - SingletonScript.variable_bouquet[130 + SingletonScript.variable_bouquet[120]]);
                         add_fuel = 240 - SingletonScript.variable_bouquet[130 + SingletonScript.variable_bouquet[120]];
                         add_image.GetComponent<Image>().fillAmount = add_fuel / 360f;
-                        price_text.text = ("-" + add_fuel * (SingletonScript.variable_bouquet[120] + 1) + " $").ToString();
+                        price_text.text = "-" + add_fuel * (SingletonScript.variable_bouquet[120] + 1) + " $";
                     }
                     else
                     {

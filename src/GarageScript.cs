@@ -92,7 +92,7 @@ public class GarageScript : MonoBehaviour
 
         // This handler is removed again in OnDestroy; without that, a destroyed garage would still
         // receive cash events.
-        SingletonScript.CashChange += new SingletonScript.change_cash(CashChange);
+        SingletonScript.CashChange += CashChange;
 
         Next(0);
     }
@@ -146,11 +146,11 @@ public class GarageScript : MonoBehaviour
                         // shows 50 %.
                         if (SingletonScript.variable_bouquet[130 + target_index] < 60)
                         {
-                            fuel_text.text = (25 + " %").ToString();
+                            fuel_text.text = "25 %";
                         }
                         else
                         {
-                            fuel_text.text = (Mathf.Round(SingletonScript.variable_bouquet[130 + target_index] / 2.4f) + " %").ToString();
+                            fuel_text.text = Mathf.Round(SingletonScript.variable_bouquet[130 + target_index] / 2.4f) + " %";
                         }
 
                         if (upgrade_script[target_index].is_electric)
@@ -176,20 +176,20 @@ public class GarageScript : MonoBehaviour
                     target_price.gameObject.SetActive(true);
                     // The vehicle price is 10000 plus 12000 per index. For example, index 2 costs
                     // 34000.
-                    target_price.text = (10000 + target_index * 12000 + " $").ToString();
+                    target_price.text = 10000 + target_index * 12000 + " $";
                     button_next.sprite = get_sprite;
                 }
                 else if(target_index > SingletonScript.variable_wardrobe[155] + 1)
                 {
                     button_next.sprite = lock_sprite;
-                    target_price.text = (10000 + target_index * 12000 + " $").ToString();
+                    target_price.text = 10000 + target_index * 12000 + " $";
                 }
             }
             else
             {
                 target_price.gameObject.SetActive(true);
                 specific_panel.SetActive(false);
-                target_price.text = (10000 + target_index * 12000 + " $").ToString();
+                target_price.text = 10000 + target_index * 12000 + " $";
                 button_next.sprite = full_sprite;
             }
         }
@@ -417,14 +417,14 @@ public class GarageScript : MonoBehaviour
                 else if (target_index == SingletonScript.variable_wardrobe[155] + 1)
                 {
                     target_confirm_panel.SetActive(true);
-                    target_confirm_price.text = "-" + (10000 + target_index * 12000 + " $").ToString();
+                    target_confirm_price.text = "-" + (10000 + target_index * 12000) + " $";
                 }
                 else if (target_index > SingletonScript.variable_wardrobe[155] + 1)
                 {
                     // Pressing on a locked vehicle jumps the view back to the next buyable one.
                     target_index = SingletonScript.variable_wardrobe[155] + 1;
                     target_position.x = -20 * target_index;
-                    target_price.text = (10000 + target_index * 12000 + " $").ToString();
+                    target_price.text = 10000 + target_index * 12000 + " $";
                     specific_panel.SetActive(false);
                     button_next.sprite = get_sprite;
                 }
@@ -693,7 +693,7 @@ public class GarageScript : MonoBehaviour
         else
         {
             upgrade_confirm_panel.SetActive(true);
-            upgrade_confirm_price.text = "-" + (800 + (part_num * 100) + (target_index * 300)) + (" $").ToString();
+            upgrade_confirm_price.text = "-" + (800 + (part_num * 100) + (target_index * 300)) + " $";
             // The pending part is kept here so the confirm dialog knows what to charge for. Driver
             // purchases reuse the same field.
             pending_num = part_num;
@@ -840,7 +840,7 @@ public class GarageScript : MonoBehaviour
             driver_select[SingletonScript.variable_bouquet[122]].sprite = unselect_sprite;
             driver_select[pending_num].gameObject.SetActive(true);
             driver_select[pending_num].sprite = select_sprite;
-            driver_price[pending_num - 1].gameObject.SetActive(false);
+            driver_price[pending_num - 1].SetActive(false);
 
             SingletonScript.variable_bouquet[122] = pending_num;
 
@@ -860,6 +860,6 @@ public class GarageScript : MonoBehaviour
     }
     private void OnDestroy()
     {
-        SingletonScript.CashChange -= new SingletonScript.change_cash(CashChange);
+        SingletonScript.CashChange -= CashChange;
     }
 }

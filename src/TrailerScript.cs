@@ -34,7 +34,7 @@ public class TrailerScript : MonoBehaviour
 
     public void Preparation()
     {
-        transform.rotation = Quaternion.Euler(0f, 0f, 0f);
+        transform.rotation = Quaternion.identity;
         transform.position = TransportScript.Instance.coupler_trailer.position;
     }
 

@@ -89,13 +89,13 @@ public class TransportScript : MonoBehaviour
         int motor_count = 0;
         for (index = 0; index < wheel_script.Length; index++)
         {
-            wheel_joint[index] = wheel_script[index].gameObject.GetComponent<HingeJoint2D>();
+            wheel_joint[index] = wheel_script[index].GetComponent<HingeJoint2D>();
             // Counts driven wheels: all wheels with full drive, otherwise only the rear ones.
             if (full_drive)
             {
                 motor_count++;
             }
-            else if (!wheel_joint[index].GetComponent<WheelScript>().front_front)
+            else if (!wheel_script[index].front_front)
             {
                 motor_count++;
             }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using System;
 using GooglePlayGames.BasicApi.SavedGame;
@@ -135,8 +134,7 @@ public class UnitScript : MonoBehaviour
         {
             bouquet_strings[index] = SingletonScript.variable_bouquet[index].ToString();
         }
-        var bouquet_list = new List<string>(bouquet_strings);
-        var bouquet_string = string.Join("|", bouquet_list.ToArray());
+        var bouquet_string = string.Join("|", bouquet_strings);
         //--------------
         byte[] encoded_bytes = System.Text.Encoding.UTF8.GetBytes(bouquet_string);
         bouquet_string = BitConverter.ToString(encoded_bytes).Replace("-", string.Empty);
@@ -151,8 +149,7 @@ public class UnitScript : MonoBehaviour
         {
             wardrobe_strings[index] = SingletonScript.variable_wardrobe[index].ToString();
         }
-        var wardrobe_list = new List<string>(wardrobe_strings);
-        var wardrobe_string = string.Join("|", wardrobe_list.ToArray());
+        var wardrobe_string = string.Join("|", wardrobe_strings);
         //---------------------
         byte[] wardrobe_bytes = System.Text.Encoding.UTF8.GetBytes(wardrobe_string);
         var wardrobe_encoded = BitConverter.ToString(wardrobe_bytes).Replace("-", string.Empty);
