@@ -19,16 +19,6 @@ namespace Com.Google.Android.Gms.Games.Stats
     }
 }
 
-namespace Com.Google.Android.Gms.Common.Api
-{
-    /// <summary>
-    /// Any API result that carries a status.
-    /// </summary>
-    public interface Result{
-      Status getStatus();
-    }
-}
-
 namespace Com.Google.Android.Gms.Games.Stats
 {
     /// <summary>
@@ -40,15 +30,5 @@ namespace Com.Google.Android.Gms.Games.Stats
 
     public interface Stats{
       Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient googleApiClient, bool forceReload);
-    }
-}
-
-namespace Com.Google.Android.Gms.Common.Api
-{
-    /// <summary>
-    /// Receives a result of type R once an asynchronous call has completed.
-    /// </summary>
-    public interface ResultCallback<R> where R : Result{
-      void onResult(R result);
     }
 }
