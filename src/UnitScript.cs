@@ -40,7 +40,6 @@ public class UnitScript : MonoBehaviour
             SingletonScript.variable_bouquet[2] = 40;
             SingletonScript.variable_bouquet[4] = 40;
             SingletonScript.variable_bouquet[6] = 40;
-            SingletonScript.variable_bouquet[6] = 40;
             SingletonScript.variable_bouquet[51] = 20;
             for (index = 130; index < 145; index++)
             {
